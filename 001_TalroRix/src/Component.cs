@@ -405,6 +405,15 @@ namespace TalroRix
 			return newPin;
 		}
 
+		/// <summary>
+		/// Adds an input pin, which belongs to no group.
+		/// </summary>
+		[Obfuscation(Exclude=false)]
+		protected TalroRixPin AddPin(string name, PinType type)
+		{
+			return AddPin(name, type, PinGroup.None);
+		}
+
 		[Obfuscation(Exclude=false)]
 		private void DataReceivedOnDI(TalroRixPin diPin)
 		{

@@ -18,5 +18,4 @@ namespace TalroRix
 		}
         public Exception Exception {get{return m_exception;}}
 	}
-	public delegate void ErrorOccurredEventHandler(object sender, ErrorOccurredEventArgs e);
 }

@@ -12,6 +12,11 @@ namespace TalroRix
 		/// Zero is also the group that a default-constructed TalroRixPin gets.
 		/// </summary>
 		private const int m_all  = 0;
+		/// <summary>
+		/// The group the blocks put their output pins in; PINID.Value and EventPriority.Normal
+		/// raise it.
+		/// </summary>
+		private const int m_output = 1;
 		private const int m_status = 998;
 		private const int m_ctrlOut = 999;
 
@@ -22,6 +27,14 @@ namespace TalroRix
 		static public int All
 		{
 			get { return m_all; }
+		}
+		static public int Output
+		{
+			get { return m_output; }
+		}
+		static public int Outputs
+		{
+			get { return m_output; }
 		}
 		static public int Status
 		{

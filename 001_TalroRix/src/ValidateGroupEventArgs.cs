@@ -22,5 +22,4 @@ namespace TalroRix
 		public int GroupNumber	{get{return m_nGroupNumber;}}
 		public bool Valid		{get{return m_bValid;}}
 	}
-	public delegate void ValidateGroupEventHandler(object sender, ValidateGroupEventArgs e);
 }

@@ -9,7 +9,6 @@ using System.Reflection;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using TalroRix;
-using TalroRix.Util;
 
 namespace TalroRix.Sys
 {

@@ -11,7 +11,6 @@ using System.ComponentModel;
 using System.Reflection;
 
 using TalroRix;
-using TalroRix.Util;
 
 namespace TalroRix.Sys
 {

@@ -12,7 +12,6 @@ using System.Reflection;
 using System.Drawing.Design;
 using System.Drawing.Drawing2D;
 using TalroRix;
-using TalroRix.Util;
 using TalroRix.Sys;
 
 namespace TalroRix.Sys

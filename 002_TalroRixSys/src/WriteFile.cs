@@ -582,7 +582,7 @@ namespace TalroRix.Sys
 				// The prompt appears only when an existing file is about to be overwritten;
 				// answering No skips this run.
 				if(m_bWarnOnOverwrite && m_bReplace && File.Exists(m_strCurrentFile) 
-					&& MessageBox.Show(m_strCurrentFile + " will be overwritten. Continue?", "Write File", MessageBoxButtons.YesNo, MessageBoxIcon.Warning)
+					&& System.Windows.Forms.MessageBox.Show(m_strCurrentFile + " will be overwritten. Continue?", "Write File", MessageBoxButtons.YesNo, MessageBoxIcon.Warning)
 					== DialogResult.No)
 					return null;
 				else
@@ -615,8 +615,8 @@ namespace TalroRix.Sys
 
 			if(FileName.IndexOf("@") != -1)
 			{
-				DateTime dt = new DateTime();
-				dt = DateTime.Now;
+				System.DateTime dt = new System.DateTime();
+				dt = System.DateTime.Now;
 				strReplaced = FileName.Replace("@", dt.ToString("MMddyy"));
 			}
 			
