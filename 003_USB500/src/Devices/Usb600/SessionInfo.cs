@@ -9,7 +9,6 @@ using System.Linq;
 using System.IO;
 
 using USB500.Utils;
-using USB500.Devices.Usb600.Utils;
 using System.Text;
 
 

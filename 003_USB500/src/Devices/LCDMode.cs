@@ -1,0 +1,9 @@
+namespace USB500.Devices
+{
+    public enum LCDMode
+    {
+        AlwaysOn,
+        BrieflyOn,
+        AlwaysOff
+    }
+}

@@ -1,0 +1,11 @@
+namespace USB500.Devices
+{
+    public enum LoggingStatus
+    {
+        Idle,
+        Logging,
+        Delayed,
+        AwaitingButtonPress,
+        AwaitingThreshold
+    }
+}

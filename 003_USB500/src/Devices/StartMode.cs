@@ -1,0 +1,10 @@
+namespace USB500.Devices
+{
+    public enum StartMode
+    {
+        Immediate,
+        OnButtonPress,
+        TimeDelay,
+        Threshold
+    }
+}
