@@ -33,8 +33,8 @@ namespace USB500.Devices {
 			if (cal.CustomCalibration) {
 				csv.AddRow("USB-500/600 Log File", "", "", "", "", "ConversionTable:");
 				csv.AddRow("Name: "+Name, "", "", "", "", "Index", cal.DefaultInputUnit, cal.Units);
-				csv.AddRow("Model: "+ModelName, "", "", "", "", cal.CalibrationInput1, cal.CalibrationOutput1);
-				csv.AddRow("Serial Number: "+SerialNumber, "", "", "", "", cal.CalibrationInput2, cal.CalibrationOutput2);
+				csv.AddRow("Model: "+ModelName, "", "", "", "", 1, cal.CalibrationInput1, cal.CalibrationOutput1);
+				csv.AddRow("Serial Number: "+SerialNumber, "", "", "", "", 2, cal.CalibrationInput2, cal.CalibrationOutput2);
 			} else {
 				csv.AddRow("USB-500/600 Log File");
 				csv.AddRow("Name: " + Name);

@@ -223,7 +223,7 @@ namespace USB500.Devices.Usb500
 			int index = 0;
 
 			//Initial state should match in software and time elapsed should be 0
-			bool currentState = data[0] == 0;
+			bool currentState = (data[0] & 0x80) != 0;
 			for (int i = 0; i < this.SampleCount; i++)
 			{
 				//Get the combined timing data

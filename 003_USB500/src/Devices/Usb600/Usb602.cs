@@ -158,9 +158,9 @@ namespace USB500.Devices.Usb600
 					sample.Add(humidLowAlarm.ToString("F1"));
 				}
 				// Dew point is computed from Celsius, so the temperature is converted from the
-				// display units first; humidity is passed as recorded.
-				sample.Add(Util.DewPoint(TempUnits.toCelsius(samples[0, i]),
-                                         samples[1, i]).ToString("F1"));
+				// display units first and the result back; humidity is passed as recorded.
+				sample.Add(TempUnits.fromCelsius(Util.DewPoint(TempUnits.toCelsius(samples[0, i]),
+                                         samples[1, i])).ToString("F1"));
 				
 				csv.AddRow(sample);
 			}

@@ -41,8 +41,6 @@ namespace USB500.Devices.Usb500.Channels
                 TempUnits oldTempUnits = TempUnits.Get(tempScaleFlag.Get(configData));
                 if (oldTempUnits == value)
                     return;
-                this.HighAlarmLevel = oldTempUnits.convertTo(value, this.HighAlarmLevel);
-                this.LowAlarmLevel = oldTempUnits.convertTo(value, this.LowAlarmLevel);
                 tempScaleFlag.Set(value.Key, configData);
 
                 // Fahrenheit counts are whole degrees from −40 and Celsius counts are half degrees
@@ -57,6 +55,9 @@ namespace USB500.Devices.Usb500.Channels
                     ScaleMValue = 0.5F;
                     ScaleCValue = -40;
                 }
+                // The levels are re-encoded on the new scale.
+                this.HighAlarmLevel = oldTempUnits.convertTo(value, this.HighAlarmLevel);
+                this.LowAlarmLevel = oldTempUnits.convertTo(value, this.LowAlarmLevel);
             }
         }
 

@@ -43,9 +43,9 @@ namespace USB500.Devices.Usb500.Channels
                 TempUnits oldTempUnits = TempUnits.Get(tempScaleFlag.Get(configData));
                 if (oldTempUnits == value)
                     return;
+                tempScaleFlag.Set(value.Key, configData);
                 this.HighAlarmLevel = oldTempUnits.convertTo(value, this.HighAlarmLevel);
                 this.LowAlarmLevel = oldTempUnits.convertTo(value, this.LowAlarmLevel);
-                tempScaleFlag.Set(value.Key, configData);
             }
         }
 
