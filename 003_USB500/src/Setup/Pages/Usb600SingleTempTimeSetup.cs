@@ -39,13 +39,7 @@ namespace USB500.Setup.Pages
 
             this.device = device;
             thresholdRadioButton.Checked = device.StartMode == StartMode.Threshold;
-            foreach (ThresholdMode mode in ThresholdMode.Values)
-            {
-                if (mode != ThresholdMode.None)
-                {
-                    modeComboBox.Items.Add(mode);
-                }
-            }
+            modeComboBox.Items.AddRange(new object[] { ThresholdMode.Above, ThresholdMode.Below });
             ShowThreshold(channel);
         }
 
