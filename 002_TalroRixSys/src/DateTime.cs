@@ -24,7 +24,7 @@ namespace TalroRix.Sys
 	{
 		private EventHandler m_dataReady;
 		/// <summary>
-		/// Holds either a boxed System.DateTime (standard format) or a string (any other format),
+		/// Holds either a boxed System.DateTime (numeric format) or a string (any other format),
 		/// so consumers must not assume one type; Value2 follows the same rule.
 		/// </summary>
 		private object m_Value1;
@@ -66,7 +66,7 @@ namespace TalroRix.Sys
 				// the same instant.
 				System.DateTime dt;
 				dt = System.DateTime.Now;
-				if (m_Format1 == FORMAT_TYPE.StdDateTime)
+				if (m_Format1 == FORMAT_TYPE.Numeric)
 				{
 					m_Value1 = dt;
 				}
@@ -74,7 +74,7 @@ namespace TalroRix.Sys
 				{
 					m_Value1 = dt.ToString(SetFormatString(m_Format1, m_strCustomFormat1));
 				}
-				if (m_Format2 == FORMAT_TYPE.StdDateTime)
+				if (m_Format2 == FORMAT_TYPE.Numeric)
 				{
 					m_Value2 = dt;
 				}

@@ -40,7 +40,7 @@ namespace TalroRix.Sys
 			timer1.Stop();
 
 			m_bIgnoreMultipleEvents = true;
-			m_minInterval = 500;
+			MinimumInterval = 500;
 
 			m_bShowFullPath = true;
 			// Holds the error from a failed Path assignment until RunBlock reports it.
