@@ -1,0 +1,10 @@
+/*
+ * Shading of a StripChart's surface; the chart is drawn flat.
+ */
+namespace TalroRix.VI
+{
+    public enum ControlSurface
+    {
+        None
+    }
+}
