@@ -63,8 +63,9 @@ namespace TalroRix.VI
         internal double m_yMin, m_yMax, m_yStep;
         /// <summary>First kept row shown; the scroll bar's value.</summary>
         private int m_start;
-        /// <summary>Kept rows the two markers stand on, and whether each is shown.</summary>
-        private int[] m_markerRows;
+        /// <summary>Where the two markers stand among the shown rows (0 is the first shown row),
+        /// and whether each is shown. Scrolling leaves them in place, over other rows.</summary>
+        private int[] m_markerOffsets;
         private bool[] m_showMarkers;
         /// <summary>Marker being dragged, or -1.</summary>
         private int m_dragMarker;
@@ -93,7 +94,7 @@ namespace TalroRix.VI
             m_yAxis = new Axis(0, 10, 4, 3, Color.Black, Color.Black, Color.Black, true, Font, 1, "", false, AxisPlacement.Left);
             m_times = new long[0];
             m_series = new double[0, 0];
-            m_markerRows = new int[2];
+            m_markerOffsets = new int[2];
             m_showMarkers = new bool[2];
             m_dragMarker = -1;
             ScaleY();
@@ -137,6 +138,7 @@ namespace TalroRix.VI
             {
                 m_displaySize = value;
                 ShowRows(m_start);
+                RaiseShownMarkersChanged();
             }
         }
 
@@ -336,12 +338,18 @@ namespace TalroRix.VI
                 handler(this, new EventArgs());
         }
 
-        /// <summary>A run places both markers anew, so shown markers report their new rows.</summary>
-        protected override void GenerateDataEvents()
+        /// <summary>For a change of the shown rows, which moves the markers with them.</summary>
+        private void RaiseShownMarkersChanged()
         {
             for (int i = 0; i < 2; i++)
                 if (m_showMarkers[i])
                     RaiseMarkerChanged(i);
+        }
+
+        /// <summary>A run shows new rows under the markers.</summary>
+        protected override void GenerateDataEvents()
+        {
+            RaiseShownMarkersChanged();
         }
 
         #endregion
@@ -375,14 +383,13 @@ namespace TalroRix.VI
             ScaleY();
 
             // The newest rows are shown, with the markers a quarter and three quarters along.
-            int start = times.Length - ShownRows;
-            m_markerRows[0] = start + ShownRows / 4;
-            m_markerRows[1] = start + ShownRows * 3 / 4;
-            ShowRows(start);
+            m_markerOffsets[0] = ShownRows / 4;
+            m_markerOffsets[1] = ShownRows * 3 / 4;
+            ShowRows(times.Length - ShownRows);
         }
 
         /// <summary>Sets the Y range: with AutoScale.Y and numbers in the kept rows, whole steps of
-        /// 1, 2 or 5 times a power of ten around the numbers, some YAxis.MajorDivisions of them;
+        /// 1, 2 or 5 times a power of ten around the numbers, about YAxis.MajorDivisions of them;
         /// otherwise the range of YAxis.</summary>
         private void ScaleY()
         {
@@ -437,7 +444,7 @@ namespace TalroRix.VI
         }
 
         /// <summary>Shows the rows from start on (as far as there are rows to fill the plot area),
-        /// sets the scroll bar to match and brings the markers into view.</summary>
+        /// sets the scroll bar to match and keeps the markers among the shown rows.</summary>
         private void ShowRows(int start)
         {
             int shown = ShownRows;
@@ -447,17 +454,23 @@ namespace TalroRix.VI
             m_scrollBar.Value = m_start;
             m_scrollBar.Enabled = m_times.Length > shown;
             for (int i = 0; i < 2; i++)
-                MoveMarker(i, m_markerRows[i]);
+                m_markerOffsets[i] = Math.Max(0, Math.Min(m_markerOffsets[i], shown - 1));
             Invalidate();
+        }
+
+        /// <summary>Kept row a marker stands on.</summary>
+        private int MarkerRow(int marker)
+        {
+            return m_start + m_markerOffsets[marker];
         }
 
         /// <summary>Puts a marker on a row, kept within the shown rows.</summary>
         internal void MoveMarker(int marker, int row)
         {
-            row = Math.Max(m_start, Math.Min(row, m_start + ShownRows - 1));
-            if (row != m_markerRows[marker])
+            int offset = Math.Max(0, Math.Min(row - m_start, ShownRows - 1));
+            if (offset != m_markerOffsets[marker])
             {
-                m_markerRows[marker] = row;
+                m_markerOffsets[marker] = offset;
                 Invalidate();
                 RaiseMarkerChanged(marker);
             }
@@ -477,7 +490,7 @@ namespace TalroRix.VI
         {
             if (m_times.Length == 0)
                 return null;
-            int row = m_markerRows[marker];
+            int row = MarkerRow(marker);
             object[] values = new object[m_series.GetLength(0) + 1];
             values[0] = m_times[row];
             for (int k = 0; k < m_series.GetLength(0); k++)
@@ -508,6 +521,7 @@ namespace TalroRix.VI
         private void scrollBar_Scroll(object sender, ScrollEventArgs e)
         {
             ShowRows(e.NewValue);
+            RaiseShownMarkersChanged();
         }
 
         private void markerMenuItem_Click(object sender, EventArgs e)
@@ -522,7 +536,7 @@ namespace TalroRix.VI
             if (e.Button == MouseButtons.Left && m_times.Length > 0)
             {
                 for (int i = 0; i < 2; i++)
-                    if (m_showMarkers[i] && Math.Abs(e.X - X(m_markerRows[i])) <= MarkerGrip)
+                    if (m_showMarkers[i] && Math.Abs(e.X - X(MarkerRow(i))) <= MarkerGrip)
                         m_dragMarker = i;
             }
         }
@@ -606,9 +620,9 @@ namespace TalroRix.VI
             DrawDivisions(g, m_xAxis, Math.Max(m_xAxis.MajorDivisions, 1), true);
             DrawDivisions(g, m_yAxis, yDivisions, false);
 
-            // Series and markers stay inside the plot area.
+            // Series and markers stay inside the plot area and on its edges.
             Region clip = g.Clip;
-            g.SetClip(m_plotArea);
+            g.SetClip(new Rectangle(m_plotArea.Left, m_plotArea.Top, m_plotArea.Width + 1, m_plotArea.Height + 1));
             for (int k = 0; k < Math.Min(m_series.GetLength(0), m_plots.Length); k++)
             {
                 if (!m_plots[k].Visible)
@@ -638,7 +652,7 @@ namespace TalroRix.VI
                     if (!m_showMarkers[i] || shown == 0)
                         continue;
                     pen.DashStyle = i == 0 ? DashStyle.Solid : DashStyle.Dash;
-                    float x = X(m_markerRows[i]);
+                    float x = X(MarkerRow(i));
                     g.DrawLine(pen, x, m_plotArea.Top, x, m_plotArea.Bottom);
                     g.DrawString((i + 1).ToString(), Font, brush, x + 2, m_plotArea.Top);
                 }
