@@ -15,6 +15,9 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using TalroRix;
 using TalroRix.Sys;
+// TalroRix.Sys has blocks named MessageBox and DateTime; here the names mean the System types.
+using MessageBox = System.Windows.Forms.MessageBox;
+using DateTime = System.DateTime;
 using TalroRix.VI;
 using System.IO;
 using System.Reflection;
@@ -217,10 +220,10 @@ namespace USB500
                     return;
 
                 // A preamble whose third field contains 505 is refused unless the third column
-                // header contains Count Per. The user may then open the file in the spreadsheet
+                // header contains Counts per. The user may then open the file in the spreadsheet
                 // instead.
                 if (line1.Rank == 1 && line1.GetValue(2).ToString().Contains("505")
-                    && !columnHeaders.GetValue(2).ToString().Contains("Count Per"))
+                    && !columnHeaders.GetValue(2).ToString().Contains("Counts per"))
                 {
                     m_fileOpened = false;
                     string warningMsg = "The USB-500/600 Data Logger Display cannot plot this data.";
