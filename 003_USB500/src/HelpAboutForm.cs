@@ -109,7 +109,7 @@ namespace USB500
             this.Name = "HelpAboutForm";
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
-            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "About USB-500/600";
             this.ResumeLayout(false);
         }
