@@ -6,6 +6,7 @@
  * taken here as 440 Hz for 200 ms. Built by 001_TalroRix/TalroRix.csproj with gcc into
  * libbeep.so next to TalroRix.dll.
  */
+#include <errno.h>
 #include <stdio.h>
 #include <time.h>
 
@@ -17,7 +18,9 @@ static void sound(int frequency, int duration)
 	fflush(stderr);
 	ts.tv_sec = duration / 1000;
 	ts.tv_nsec = (long)(duration % 1000) * 1000000L;
-	nanosleep(&ts, NULL);
+	/* Mono's signals (e.g. for the GC) cut a sleep short: sleep out the rest */
+	while (nanosleep(&ts, &ts) == -1 && errno == EINTR)
+		;
 }
 
 /* BOOL Beep(DWORD dwFreq, DWORD dwDuration): nonzero on success */

@@ -1,16 +1,81 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
 using Xunit;
 using TalroRix;
+using TalroRix.Sys;
 
 namespace USB500.Tests
 {
-	public class WiringTests
+	/// <summary>
+	/// Blocks joined by wires, and the ways a block reports its errors.
+	/// </summary>
+	[Collection("TalroRix")]
+	public class WiringTests : ITalroRixErrorCatcher
 	{
-		[Fact]
-		public void PinKindsShareTheEnginesValues()
+		List<object> m_caught = new List<object>();
+
+		void ITalroRixErrorCatcher.ProcessErrorCode(string strControl, int nStatusCode, string strMessage) {}
+
+		void ITalroRixErrorCatcher.ProcessException(object objSender, Exception exception)
 		{
-			Assert.Equal(PinType.DataIn, PinType.Input);
-			Assert.Equal(PinType.ParameterOut, PinType.Output | PinType.OutOfProcess);
-			Assert.Equal(PinType.ControlIn, PinType.SignalIn);
+			m_caught.Add(objSender);
+		}
+
+		[Fact]
+		public void WireCarriesAValueIntoTheNextBlockWhoseOutputsTurnValid()
+		{
+			WhoAmI who = new WhoAmI();
+			who.ControlName = "wiringWho";
+			WriteFile write = new WriteFile();
+			write.ControlName = "wiringWrite";
+			write.FileName = Path.GetTempFileName();
+			write.ReplaceExisting = REPLACE_OPTIONS.ReplaceEveryWrite;
+			bool validBeforeRun = true;
+			write.PreRunBlock += delegate { validBeforeRun = ((ITalroRix)write).GetPropertyValid("LineCount"); };
+
+			Wire wire = new Wire();
+			wire.Source = "wiringWho";
+			wire.TriggerEvent = "DataReady";
+			wire.SourceProperty = "UserName";
+			wire.Sink = "wiringWrite";
+			wire.SinkProperty = "Value";
+			wire.Beep = true;
+			Diagram.Initialize(null);
+			who.Operate();
+
+			Assert.Equal(new string[] {Environment.UserName}, File.ReadAllLines(write.FileName));
+			Assert.False(validBeforeRun);
+			Assert.True(((ITalroRix)write).GetPropertyValid("LineCount"));
+		}
+
+		[Fact]
+		public void ErrorsReachListenersCatchersAndOptionallyTheCaller()
+		{
+			ReadFile read = new ReadFile();
+			read.ControlName = "missing";
+			read.FileName = "/nonexistent/file.csv";
+			Exception reported = null;
+			bool ready = false;
+			read.ErrorOccurred += delegate(object s, ErrorOccurredEventArgs e) { reported = e.Exception; };
+			read.DataReady += delegate { ready = true; };
+			ErrorManager.AddErrorCatcher(this);
+			try
+			{
+				read.Operate();
+				Assert.IsAssignableFrom<IOException>(reported);
+				Assert.False(ready);
+				Assert.Contains((object)read, m_caught);
+
+				read.AllowThrowExceptions = true;
+				Exception thrown = Assert.ThrowsAny<Exception>(delegate { read.Operate(); });
+				Assert.StartsWith("missing: ", thrown.Message);
+				Assert.IsAssignableFrom<IOException>(thrown.GetBaseException());
+			}
+			finally
+			{
+				ErrorManager.RemoveErrorCatcher(this);
+			}
 		}
 	}
 }
