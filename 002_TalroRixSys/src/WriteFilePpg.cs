@@ -115,7 +115,7 @@ namespace TalroRix.Sys
 			this.label1.Location = new System.Drawing.Point(12, 20);
 			this.label1.Name = "label1";
 			this.label1.TabIndex = 0;
-			this.label1.Text = "File Name (@ adds the date, & numbers the files):";
+			this.label1.Text = "File Name:";
 			// 
 			// txtFileName
 			// 
