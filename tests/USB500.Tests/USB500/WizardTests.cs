@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -22,30 +21,22 @@ namespace USB500.Tests
 		private WizardForm wizard;
 
 		/// <summary>
-		/// Points the driver stand-in at a fresh copy of a sample logger and opens it.
+		/// Opens a fresh copy of a sample logger.
 		/// </summary>
 		private static Device Open(string sample)
 		{
-			string dir = AppDomain.CurrentDomain.BaseDirectory;
-			while (!Directory.Exists(Path.Combine(dir, "stubs", "loggers")))
-				dir = Path.GetDirectoryName(dir);
-			string copy = Path.Combine(Path.GetTempPath(), "wizard-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(copy);
-			foreach (string file in Directory.GetFiles(Path.Combine(dir, "stubs", "loggers", sample)))
-				File.Copy(file, Path.Combine(copy, Path.GetFileName(file)));
-			Environment.SetEnvironmentVariable("USB500_LOGGER", copy);
-			return Reopen(null);
+			DeviceTests.UseLogger(sample);
+			return DeviceTests.Open();
 		}
 
 		/// <summary>
-		/// Closes the device and opens the logger again, so its properties come from the stored image.
+		/// Closes the device and opens the logger again, so its properties come from the image the
+		/// stand-in stored.
 		/// </summary>
 		private static Device Reopen(Device device)
 		{
-			if (device != null)
-				device.Close();
-			var manager = typeof(Device).Assembly.GetType("USB500.Devices.DeviceManager");
-			return (Device)manager.GetMethod("GetFirstDevice").Invoke(null, null);
+			device.Close();
+			return DeviceTests.Open();
 		}
 
 		private SetupPage Start(Device device)
