@@ -150,7 +150,7 @@ namespace USB500.Tests
 			Get<TextBox>("unitsTextBox").Text = "kPa";
 			Assert.IsType<VmAAlarmSetup>(Next());
 			Get<CheckBox>("highCheckBox").Checked = true;
-			Get<NumericUpDown>("highUpDown").Value = 300;
+			Get<NumericUpDown>("highUpDown").Value = 2500;
 			Assert.IsType<TimeSetup>(Next());
 			Assert.Null(Next());
 
@@ -160,7 +160,7 @@ namespace USB500.Tests
 			Assert.Equal(400, logger.VmAChannel.CalibrationOutput2);
 			Assert.Equal("kPa", logger.VmAChannel.Units);
 			Assert.True(logger.VmAChannel.HighAlarmEnabled);
-			Assert.Equal(300, logger.VmAChannel.HighAlarmLevel, 1);
+			Assert.Equal(2500, logger.VmAChannel.HighAlarmLevel, 1);
 			logger.Close();
 		}
 

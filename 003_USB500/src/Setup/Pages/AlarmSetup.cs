@@ -122,20 +122,20 @@ namespace USB500.Setup.Pages
             // 
             this.highCheckBox.Location = new System.Drawing.Point(20, 45);
             this.highCheckBox.Name = "highCheckBox";
-            this.highCheckBox.Size = new System.Drawing.Size(120, 20);
+            this.highCheckBox.Size = new System.Drawing.Size(130, 20);
             this.highCheckBox.TabIndex = 1;
             this.highCheckBox.Text = "High alarm above";
             // 
             // highUpDown
             // 
-            this.highUpDown.Location = new System.Drawing.Point(146, 45);
+            this.highUpDown.Location = new System.Drawing.Point(156, 45);
             this.highUpDown.Name = "highUpDown";
             this.highUpDown.Size = new System.Drawing.Size(80, 20);
             this.highUpDown.TabIndex = 2;
             // 
             // highUnitsLabel
             // 
-            this.highUnitsLabel.Location = new System.Drawing.Point(232, 45);
+            this.highUnitsLabel.Location = new System.Drawing.Point(242, 45);
             this.highUnitsLabel.Name = "highUnitsLabel";
             this.highUnitsLabel.Size = new System.Drawing.Size(60, 20);
             this.highUnitsLabel.TabIndex = 3;
@@ -143,7 +143,7 @@ namespace USB500.Setup.Pages
             // 
             // highLatchCheckBox
             // 
-            this.highLatchCheckBox.Location = new System.Drawing.Point(298, 45);
+            this.highLatchCheckBox.Location = new System.Drawing.Point(308, 45);
             this.highLatchCheckBox.Name = "highLatchCheckBox";
             this.highLatchCheckBox.Size = new System.Drawing.Size(100, 20);
             this.highLatchCheckBox.TabIndex = 4;
@@ -153,20 +153,20 @@ namespace USB500.Setup.Pages
             // 
             this.lowCheckBox.Location = new System.Drawing.Point(20, 75);
             this.lowCheckBox.Name = "lowCheckBox";
-            this.lowCheckBox.Size = new System.Drawing.Size(120, 20);
+            this.lowCheckBox.Size = new System.Drawing.Size(130, 20);
             this.lowCheckBox.TabIndex = 5;
             this.lowCheckBox.Text = "Low alarm below";
             // 
             // lowUpDown
             // 
-            this.lowUpDown.Location = new System.Drawing.Point(146, 75);
+            this.lowUpDown.Location = new System.Drawing.Point(156, 75);
             this.lowUpDown.Name = "lowUpDown";
             this.lowUpDown.Size = new System.Drawing.Size(80, 20);
             this.lowUpDown.TabIndex = 6;
             // 
             // lowUnitsLabel
             // 
-            this.lowUnitsLabel.Location = new System.Drawing.Point(232, 75);
+            this.lowUnitsLabel.Location = new System.Drawing.Point(242, 75);
             this.lowUnitsLabel.Name = "lowUnitsLabel";
             this.lowUnitsLabel.Size = new System.Drawing.Size(60, 20);
             this.lowUnitsLabel.TabIndex = 7;
@@ -174,7 +174,7 @@ namespace USB500.Setup.Pages
             // 
             // lowLatchCheckBox
             // 
-            this.lowLatchCheckBox.Location = new System.Drawing.Point(298, 75);
+            this.lowLatchCheckBox.Location = new System.Drawing.Point(308, 75);
             this.lowLatchCheckBox.Name = "lowLatchCheckBox";
             this.lowLatchCheckBox.Size = new System.Drawing.Size(100, 20);
             this.lowLatchCheckBox.TabIndex = 8;

@@ -83,17 +83,17 @@ namespace USB500.Setup.Pages
             // 
             // channelLabel
             // 
-            this.channelLabel.Location = new System.Drawing.Point(36, 150);
+            this.channelLabel.Location = new System.Drawing.Point(36, 176);
             this.channelLabel.Name = "channelLabel";
             this.channelLabel.Size = new System.Drawing.Size(104, 20);
             this.channelLabel.TabIndex = 9;
-            this.channelLabel.Text = "on channel:";
+            this.channelLabel.Text = "Channel:";
             this.channelLabel.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
             // 
             // channelComboBox
             // 
             this.channelComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.channelComboBox.Location = new System.Drawing.Point(146, 150);
+            this.channelComboBox.Location = new System.Drawing.Point(146, 176);
             this.channelComboBox.Name = "channelComboBox";
             this.channelComboBox.Size = new System.Drawing.Size(186, 21);
             this.channelComboBox.TabIndex = 10;

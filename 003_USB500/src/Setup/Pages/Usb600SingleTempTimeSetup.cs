@@ -101,28 +101,28 @@ namespace USB500.Setup.Pages
             // 
             this.thresholdRadioButton.Location = new System.Drawing.Point(20, 123);
             this.thresholdRadioButton.Name = "thresholdRadioButton";
-            this.thresholdRadioButton.Size = new System.Drawing.Size(120, 20);
+            this.thresholdRadioButton.Size = new System.Drawing.Size(300, 20);
             this.thresholdRadioButton.TabIndex = 5;
-            this.thresholdRadioButton.Text = "Start when reading is";
+            this.thresholdRadioButton.Text = "Start when a reading passes a threshold:";
             // 
             // modeComboBox
             // 
             this.modeComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.modeComboBox.Location = new System.Drawing.Point(146, 122);
+            this.modeComboBox.Location = new System.Drawing.Point(146, 148);
             this.modeComboBox.Name = "modeComboBox";
             this.modeComboBox.Size = new System.Drawing.Size(100, 21);
             this.modeComboBox.TabIndex = 6;
             // 
             // levelUpDown
             // 
-            this.levelUpDown.Location = new System.Drawing.Point(252, 123);
+            this.levelUpDown.Location = new System.Drawing.Point(252, 149);
             this.levelUpDown.Name = "levelUpDown";
             this.levelUpDown.Size = new System.Drawing.Size(80, 20);
             this.levelUpDown.TabIndex = 7;
             // 
             // unitsLabel
             // 
-            this.unitsLabel.Location = new System.Drawing.Point(338, 123);
+            this.unitsLabel.Location = new System.Drawing.Point(338, 149);
             this.unitsLabel.Name = "unitsLabel";
             this.unitsLabel.Size = new System.Drawing.Size(60, 20);
             this.unitsLabel.TabIndex = 8;
