@@ -19,6 +19,10 @@ namespace USB500.Tests
 	public class WizardTests
 	{
 		private WizardForm wizard;
+		/// <summary>
+		/// How many messages the last Press closed.
+		/// </summary>
+		private int Messages;
 
 		/// <summary>
 		/// Opens a fresh copy of a sample logger.
@@ -56,11 +60,16 @@ namespace USB500.Tests
 			return (T)wizard.Controls.Find(name, true).Single();
 		}
 
+		private SetupPage Next()
+		{
+			return Press("nextButton");
+		}
+
 		/// <summary>
-		/// Clicks Next (Finish on the last page) and closes any message the page shows; returns
-		/// the page on screen afterwards.
+		/// Clicks a wizard button and closes any message the page shows; returns the page on
+		/// screen afterwards, or null once the wizard has closed.
 		/// </summary>
-		private SetupPage Next(string button = "nextButton")
+		private SetupPage Press(string button)
 		{
 			int messages = 0;
 			var timer = new Timer { Interval = 100 };
@@ -76,8 +85,6 @@ namespace USB500.Tests
 			Messages = messages;
 			return wizard.IsDisposed ? null : Page;
 		}
-
-		private int Messages;
 
 		[Fact]
 		public void Usb502PagesReachTheLogger()
@@ -119,7 +126,7 @@ namespace USB500.Tests
 			Start(device);
 			Get<TextBox>("nameTextBox").Text = "Changed";
 			Next();
-			Get<Button>("cancelButton").PerformClick();
+			Press("cancelButton");
 
 			Device logger = Reopen(device);
 			Assert.Equal(name, logger.Name);
@@ -137,7 +144,7 @@ namespace USB500.Tests
 			Start(device);
 			Get<CheckBox>("customCalCheckBox").Checked = false;
 			Assert.IsType<VmAAlarmSetup>(Next());
-			Assert.IsType<VmALogSetup>(Next("backButton"));
+			Assert.IsType<VmALogSetup>(Press("backButton"));
 			Get<CheckBox>("customCalCheckBox").Checked = true;
 			Assert.IsType<VmACustomCal>(Next());
 			Get<NumericUpDown>("input1UpDown").Value = 1;
@@ -173,7 +180,7 @@ namespace USB500.Tests
 			Assert.IsType<EventDetails>(Next());
 			Get<RadioButton>("voltageRadioButton").Checked = true;
 			Assert.IsType<InputRange>(Next());
-			Assert.IsType<EventDetails>(Next("backButton"));
+			Assert.IsType<EventDetails>(Press("backButton"));
 			Get<RadioButton>("contactRadioButton").Checked = true;
 			Get<RadioButton>("fallingRadioButton").Checked = true;
 			Get<NumericUpDown>("countPeriodUpDown").Value = 120;
