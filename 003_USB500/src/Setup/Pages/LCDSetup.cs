@@ -82,7 +82,7 @@ namespace USB500.Setup.Pages
             this.brieflyOnRadioButton.Name = "brieflyOnRadioButton";
             this.brieflyOnRadioButton.Size = new System.Drawing.Size(300, 20);
             this.brieflyOnRadioButton.TabIndex = 2;
-            this.brieflyOnRadioButton.Text = "Display briefly on, at each reading";
+            this.brieflyOnRadioButton.Text = "Display periodically on";
             // 
             // alwaysOffRadioButton
             // 
@@ -90,7 +90,7 @@ namespace USB500.Setup.Pages
             this.alwaysOffRadioButton.Name = "alwaysOffRadioButton";
             this.alwaysOffRadioButton.Size = new System.Drawing.Size(300, 20);
             this.alwaysOffRadioButton.TabIndex = 3;
-            this.alwaysOffRadioButton.Text = "Display always off (saves battery)";
+            this.alwaysOffRadioButton.Text = "Display always off";
             // 
             // LCDSetup
             // 

@@ -73,7 +73,7 @@ namespace USB500.Setup.Pages
             this.brieflyOnRadioButton.Name = "brieflyOnRadioButton";
             this.brieflyOnRadioButton.Size = new System.Drawing.Size(300, 20);
             this.brieflyOnRadioButton.TabIndex = 2;
-            this.brieflyOnRadioButton.Text = "Display briefly on, when a button is pressed";
+            this.brieflyOnRadioButton.Text = "Display briefly on";
             // 
             // fullMenuCheckBox
             // 
