@@ -7,7 +7,6 @@
 using System;
 using System.Windows.Forms;
 using USB500.Devices;
-using USB500.Devices.Channels;
 using USB500.Devices.Usb500;
 
 namespace USB500.Status
@@ -59,7 +58,7 @@ namespace USB500.Status
                 EdgeLabel.Text = contact ? "Contact Closing" : "Falling Edge";
             LEDLabel.Text = device.DisableLED ? "Disabled" : "Enabled";
 
-            ShowChannels(new string[0], new IChannel[0]);
+            ShowChannels();
         }
 
         #region Windows Form Designer generated code

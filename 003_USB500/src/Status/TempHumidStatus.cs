@@ -7,7 +7,6 @@
 using System;
 using System.Windows.Forms;
 using USB500.Devices;
-using USB500.Devices.Channels;
 using USB500.Devices.Usb500;
 
 namespace USB500.Status
@@ -43,9 +42,9 @@ namespace USB500.Status
 
             Usb500HumidityDevice humidDevice = device as Usb500HumidityDevice;
             if (humidDevice != null)
-                ShowChannels(new[] { "Temperature", "Humidity" }, new IChannel[] { device.TempChannel, humidDevice.HumidChannel });
+                ShowChannels(Row("Temperature", device.TempChannel), Row("Humidity", humidDevice.HumidChannel));
             else
-                ShowChannels(new[] { "Temperature" }, new IChannel[] { device.TempChannel });
+                ShowChannels(Row("Temperature", device.TempChannel));
         }
 
         #region Windows Form Designer generated code

@@ -20,12 +20,9 @@ namespace USB500.Status
     {
         private Usb500Device device;
         /// <summary>
-        /// Parallel arrays, index i is channel table row i+1, as in Usb600Status.
+        /// Index i holds channel table row i+1: type, high alarm, low alarm and units labels.
         /// </summary>
-        private readonly Label[] typeLabels;
-        private readonly Label[] highAlarmLabels;
-        private readonly Label[] lowAlarmLabels;
-        private readonly Label[] unitsLabels;
+        private readonly Label[][] channelRows;
 
         /// <summary>
         /// The derived window calls UpdateView once its own labels exist, so the base constructor
@@ -35,10 +32,9 @@ namespace USB500.Status
         {
             InitializeComponent();
             this.device = device;
-            typeLabels = new[] { ch1TypeLabel, ch2TypeLabel };
-            highAlarmLabels = new[] { ch1HighAlarmLabel, ch2HighAlarmLabel };
-            lowAlarmLabels = new[] { ch1LowAlarmLabel, ch2LowAlarmLabel };
-            unitsLabels = new[] { ch1UnitsLabel, ch2UnitsLabel };
+            channelRows = new[] {
+                new[] { ch1TypeLabel, ch1HighAlarmLabel, ch1LowAlarmLabel, ch1UnitsLabel },
+                new[] { ch2TypeLabel, ch2HighAlarmLabel, ch2LowAlarmLabel, ch2UnitsLabel } };
         }
 
         /// <summary>
@@ -101,28 +97,40 @@ namespace USB500.Status
         }
 
         /// <summary>
-        /// Shows the channels in the channel table, one row each, with their alarms written as in
-        /// Usb600Status ("30.0°C (Hold)"); rows past the last channel are hidden, and with no
-        /// channels the whole table is.
+        /// Writes an alarm as Usb600Status does: the level in the channel's format with its units
+        /// appended, e.g. "30.0°C (Hold)" when latched, or "Disabled".
         /// </summary>
-        protected void ShowChannels(string[] types, IChannel[] chns)
+        protected static string Alarm(bool enabled, double level, bool latch, string format, string units)
         {
-            channelsTable.Visible = chns.Length > 0;
-            for (int i = 0; i < typeLabels.Length; i++)
-            {
-                bool used = i < chns.Length;
-                typeLabels[i].Visible = used;
-                highAlarmLabels[i].Visible = used;
-                lowAlarmLabels[i].Visible = used;
-                unitsLabels[i].Visible = used;
-                if (!used)
-                    continue;
+            if (!enabled)
+                return "Disabled";
+            return level.ToString(format) + units + (latch ? " (Hold)" : "");
+        }
 
-                IChannel chn = chns[i];
-                typeLabels[i].Text = types[i];
-                highAlarmLabels[i].Text = chn.HighAlarmEnabled ? chn.HighAlarmLevel.ToString(chn.ValueFormat) + chn.Units + (chn.HighAlarmLatch ? " (Hold)" : "") : "Disabled";
-                lowAlarmLabels[i].Text = chn.LowAlarmEnabled ? chn.LowAlarmLevel.ToString(chn.ValueFormat) + chn.Units + (chn.LowAlarmLatch ? " (Hold)" : "") : "Disabled";
-                unitsLabels[i].Text = chn.Units;
+        /// <summary>
+        /// A channel table row for one channel: type, high alarm, low alarm and units.
+        /// </summary>
+        protected static string[] Row(string type, IChannel chn)
+        {
+            return new[] { type, Alarm(chn.HighAlarmEnabled, chn.HighAlarmLevel, chn.HighAlarmLatch, chn.ValueFormat, chn.Units),
+                Alarm(chn.LowAlarmEnabled, chn.LowAlarmLevel, chn.LowAlarmLatch, chn.ValueFormat, chn.Units), chn.Units };
+        }
+
+        /// <summary>
+        /// Fills the channel table with one row per channel; rows past the last channel are
+        /// hidden, and with no channels the whole table is.
+        /// </summary>
+        protected void ShowChannels(params string[][] rows)
+        {
+            channelsTable.Visible = rows.Length > 0;
+            for (int i = 0; i < channelRows.Length; i++)
+            {
+                for (int j = 0; j < channelRows[i].Length; j++)
+                {
+                    channelRows[i][j].Visible = i < rows.Length;
+                    if (i < rows.Length)
+                        channelRows[i][j].Text = rows[i][j];
+                }
             }
         }
 

@@ -6,7 +6,6 @@
 using System;
 using System.Windows.Forms;
 using USB500.Devices;
-using USB500.Devices.Channels;
 using USB500.Devices.Usb500.Channels;
 
 namespace USB500.Status
@@ -36,7 +35,8 @@ namespace USB500.Status
             else
                 CalibrationLabel.Text = "Disabled";
 
-            ShowChannels(new[] { "Input" }, new IChannel[] { chn });
+            ShowChannels(new[] { "Input", Alarm(chn.HighAlarmEnabled, chn.HighAlarmLevel, chn.HighAlarmLatch, chn.ValueFormat, chn.Units),
+                Alarm(chn.LowAlarmEnabled, chn.LowAlarmLevel, chn.LowAlarmLatch, chn.ValueFormat, chn.Units), chn.Units });
         }
 
         #region Windows Form Designer generated code
