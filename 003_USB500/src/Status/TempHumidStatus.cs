@@ -119,7 +119,6 @@ namespace USB500.Status
             // 
             // TempHumidStatus
             // 
-            this.ClientSize = new System.Drawing.Size(465, 420);
             this.Name = "TempHumidStatus";
             this.tableLayoutPanel1.ResumeLayout(false);
             this.tableLayoutPanel1.PerformLayout();

@@ -227,7 +227,7 @@ namespace USB500.Status
             // refreshButton
             // 
             this.refreshButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.refreshButton.Location = new System.Drawing.Point(297, 364);
+            this.refreshButton.Location = new System.Drawing.Point(297, 329);
             this.refreshButton.Name = "refreshButton";
             this.refreshButton.Size = new System.Drawing.Size(75, 23);
             this.refreshButton.TabIndex = 3;
@@ -237,7 +237,7 @@ namespace USB500.Status
             // closeButton
             // 
             this.closeButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.closeButton.Location = new System.Drawing.Point(378, 364);
+            this.closeButton.Location = new System.Drawing.Point(378, 329);
             this.closeButton.Name = "closeButton";
             this.closeButton.Size = new System.Drawing.Size(75, 23);
             this.closeButton.TabIndex = 4;
@@ -571,7 +571,7 @@ namespace USB500.Status
             // Usb500Status
             // 
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
-            this.ClientSize = new System.Drawing.Size(465, 395);
+            this.ClientSize = new System.Drawing.Size(465, 360);
             this.Controls.Add(this.channelsTable);
             this.Controls.Add(this.refreshButton);
             this.Controls.Add(this.groupBox1);
