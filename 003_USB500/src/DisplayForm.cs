@@ -696,7 +696,9 @@ namespace USB500
             {
                 refreshMutex.WaitOne();
                 Image img = this.stripChart.Image;
-                e.Graphics.DrawImage(img, e.Graphics.VisibleClipBounds);
+                // Mono leaves VisibleClipBounds empty while printing; the margins' area stands in.
+                RectangleF area = e.Graphics.VisibleClipBounds.IsEmpty ? e.MarginBounds : e.Graphics.VisibleClipBounds;
+                e.Graphics.DrawImage(img, area);
                 e.HasMorePages = false;
                 this.refreshMutex.ReleaseMutex();
             }
