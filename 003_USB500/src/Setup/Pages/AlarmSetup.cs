@@ -74,15 +74,8 @@ namespace USB500.Setup.Pages
             channel.LowAlarmLatch = lowLatch;
         }
 
-        /// <summary>
-        /// With both alarms on, the high level must lie above the low one.
-        /// </summary>
         public override bool Save()
         {
-            if (highCheckBox.Checked && lowCheckBox.Checked && highUpDown.Value <= lowUpDown.Value)
-            {
-                return Refuse("The high alarm level must be above the low alarm level.");
-            }
             SaveAlarms(highCheckBox.Checked, (double)highUpDown.Value, highLatchCheckBox.Checked,
                 lowCheckBox.Checked, (double)lowUpDown.Value, lowLatchCheckBox.Checked);
             return true;
