@@ -26,7 +26,7 @@ namespace USB500.Tests
 			StripChart chart = new StripChart();
 			chart.AllowThrowExceptions = true;
 			chart.Size = new Size(400, 300);
-			chart.Plots = new Plot[] { new Plot(2, DashStyle.Solid, Color.Red, true), new Plot(1, DashStyle.Dot, Color.Blue, true) };
+			chart.Plots = new Plot[] { new Plot(2, DashStyle.Solid, Color.Red, true), new Plot(1, DashStyle.Dot, Color.Blue, true), new Plot(1, DashStyle.Dot, Color.Green, true) };
 			chart.SeriesLabels = new string[] { "Temp", "Humidity", "" };
 			chart.BufferSize = 3;
 			chart.Value = table;
@@ -36,6 +36,12 @@ namespace USB500.Tests
 			Assert.Equal(new long[] { t0.AddMinutes(1).Ticks, t0.AddMinutes(2).Ticks, t0.AddMinutes(3).Ticks }, chart.m_times);
 			Assert.True(chart.m_yMin <= 20.5 && chart.m_yMax >= 45 && chart.m_yMax < 99);
 			Assert.Equal(400, chart.Image.Width);
+			// A label of a series the table does not hold stays out of the legend, which would
+			// narrow the plot area.
+			Rectangle area = chart.m_plotArea;
+			chart.SeriesLabels[2] = "Input: 0V - 12V (Falling Edge)";
+			chart.Image.Dispose();
+			Assert.Equal(area, chart.m_plotArea);
 
 			int changes = 0;
 			chart.ShowMarker1 = true;

@@ -10,7 +10,8 @@ using TalroRix.Sys;
 namespace USB500.Tests
 {
 	/// <summary>
-	/// One test for each TalroRix.Sys block's job, run through Operate as a caller runs a block.
+	/// One test for each TalroRix.Sys block's job (ReadFile's is in ReadFileTests), run through
+	/// Operate as a caller runs a block.
 	/// </summary>
 	[Collection("TalroRix")]
 	public class SysBlockTests
@@ -107,21 +108,6 @@ namespace USB500.Tests
 			box.Operate();
 			Assert.Equal(DialogResult.No, box.Value);
 			Assert.True(no);
-		}
-
-		[Fact]
-		public void ReadFileReadsTheLinesAsked()
-		{
-			string file = Path.GetTempFileName();
-			File.WriteAllText(file, "head\n1;2\n3;4\n");
-			ReadFile read = new ReadFile();
-			read.FileName = file;
-			read.Delimiter = ";";
-			read.LineCount = 1;
-			read.LinesToRead = 1;
-			read.Operate();
-			Assert.Equal(new double[] {1, 2}, read.Value);
-			Assert.Equal(2, read.LineCount);
 		}
 
 		[Fact]

@@ -70,7 +70,7 @@ namespace TalroRix.VI
         /// <summary>Marker being dragged, or -1.</summary>
         private int m_dragMarker;
         /// <summary>Plot area as last drawn, for the mouse.</summary>
-        private Rectangle m_plotArea;
+        internal Rectangle m_plotArea;
         private HScrollBar m_scrollBar;
         private ContextMenu m_menu;
         private MenuItem m_marker1MenuItem;
@@ -595,10 +595,10 @@ namespace TalroRix.VI
                 yLabelWidth = Math.Max(yLabelWidth, g.MeasureString(yLabels[i], m_yAxis.Font).Width);
             }
             float xLabelWidth = shown > 0 ? g.MeasureString(TimeLabel(m_start), m_xAxis.Font).Width : 0;
-            // The legend lists the series that have a label.
+            // The legend lists the series that the table holds and that have a label.
             List<int> legendSeries = new List<int>();
             float legendWidth = 0;
-            for (int k = 0; k < Math.Min(m_seriesLabels.Length, m_plots.Length) && m_legend.Visible; k++)
+            for (int k = 0; k < Math.Min(Math.Min(m_seriesLabels.Length, m_plots.Length), m_series.GetLength(0)) && m_legend.Visible; k++)
             {
                 if (!string.IsNullOrEmpty(m_seriesLabels[k]))
                 {

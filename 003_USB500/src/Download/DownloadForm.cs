@@ -115,6 +115,7 @@ namespace USB500.Download
         {
             SaveFileDialog saveFileDialog = new SaveFileDialog();
             saveFileDialog.DefaultExt = ".csv";
+            System.IO.Directory.CreateDirectory(Properties.Settings.Default.DefaultCSVPath);
             saveFileDialog.InitialDirectory = Properties.Settings.Default.DefaultCSVPath;
             // Slashes in the device name would read as folders in the suggested file name, so they
             // become spaces; "Freezer/A" suggests "Freezer A.csv".

@@ -24,26 +24,34 @@ namespace USB500.Tests
 		}
 
 		/// <summary>
-		/// Runs action while a timer closes every modal window it opens (charts, message boxes),
-		/// and returns those windows.
+		/// Runs action while a timer hands each modal window it opens (charts, message boxes) to
+		/// answer, which closes it unless given, and returns those windows.
 		/// </summary>
-		private static List<Form> ClosingDialogs(Action action)
+		internal static List<Form> ClosingDialogs(Action action, Action<Form> answer = null)
 		{
 			var shown = new List<Form>();
 			using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
 			{
 				timer.Tick += delegate
 				{
-					foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+					foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !shown.Contains(f)).ToList())
 					{
 						shown.Add(form);
-						form.Close();
+						(answer ?? (f => f.Close()))(form);
 					}
 				};
 				timer.Start();
 				action();
 			}
 			return shown;
+		}
+
+		/// <summary>
+		/// Clicks one of the items of MainForm's Options menu, as the user does.
+		/// </summary>
+		internal static void Click(MainForm main, string item)
+		{
+			((ToolStripMenuItem)((MenuStrip)main.Controls["mainMenu1"]).Items["menuOptions"]).DropDownItems[item].PerformClick();
 		}
 
 		[Fact]
@@ -62,6 +70,33 @@ namespace USB500.Tests
 			SessionInfo session = device.Sessions[0];
 			Assert.Equal(device.BuildCSVString(session), File.ReadAllText(Path.Combine(folder, session.FileName)));
 			Assert.True(((DisplayForm)shown.Single()).FileOpened);
+		}
+
+		/// <summary>
+		/// Download Data on a USB-500 logger: OK, then Save As with the name it suggests, which
+		/// lands in the CSV folder the dialog opens in, though the folder did not exist yet.
+		/// </summary>
+		[Fact]
+		public void Usb500DownloadSavesIntoTheCsvFolderAndChartsIt()
+		{
+			string folder = Path.Combine(DeviceTests.UseLogger("usb502"), "Northwind Labs", "CSV");
+			object settings = typeof(MainForm).Assembly.GetType("USB500.Properties.Settings").GetProperty("Default").GetValue(null);
+			settings.GetType().GetProperty("DefaultCSVPath").SetValue(settings, folder);
+			List<Form> shown;
+			using (var main = new MainForm())
+			{
+				shown = ClosingDialogs(() => Click(main, "DownloadDataMenuItem"), form =>
+				{
+					if (form is DisplayForm)
+						form.Close();
+					else
+						form.BeginInvoke((Action)form.Controls.Cast<Control>().OfType<Button>().First(b => b.Text.Replace("&", "") == (form is DownloadForm ? "OK" : "Save")).PerformClick);
+				});
+			}
+
+			Assert.IsType<DownloadForm>(shown[0]);
+			Assert.Equal(10, File.ReadAllLines(Path.Combine(folder, "Greenhouse.csv")).Length);
+			Assert.True(((DisplayForm)shown.Last()).FileOpened);
 		}
 
 		[Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -135,12 +136,18 @@ namespace USB500.Tests
 
 		/// <summary>
 		/// CustomCalibration decides whether the calibration page follows the log page, and a
-		/// calibration the channel refuses keeps the user on it.
+		/// calibration the channel refuses keeps the user on it. A logger never calibrated has no
+		/// points to rescale its alarm levels through when the flag is turned on.
 		/// </summary>
-		[Fact]
-		public void Usb503CalibrationPageFollowsTheFlag()
+		[Theory]
+		[InlineData(true)]
+		[InlineData(false)]
+		public void Usb503CalibrationPageFollowsTheFlag(bool calibrated)
 		{
-			Device device = Open("usb503");
+			string dir = DeviceTests.UseLogger("usb503");
+			if (!calibrated)
+				File.AppendAllText(Path.Combine(dir, "config.hex"), "002e: 00\n004c: 00\n0054: 00\n005c: 00\n0064: 00\n0070: 31 36 2e 35 00\n0078: 36 2e 32 35 00\n");
+			Device device = DeviceTests.Open();
 			Start(device);
 			Get<CheckBox>("customCalCheckBox").Checked = false;
 			Assert.IsType<VmAAlarmSetup>(Next());
@@ -158,6 +165,7 @@ namespace USB500.Tests
 			Assert.IsType<VmAAlarmSetup>(Next());
 			Get<CheckBox>("highCheckBox").Checked = true;
 			Get<NumericUpDown>("highUpDown").Value = 2500;
+			Get<NumericUpDown>("lowUpDown").Value = 100;
 			Assert.IsType<TimeSetup>(Next());
 			Assert.Null(Next());
 
@@ -168,6 +176,7 @@ namespace USB500.Tests
 			Assert.Equal("kPa", logger.VmAChannel.Units);
 			Assert.True(logger.VmAChannel.HighAlarmEnabled);
 			Assert.Equal(2500, logger.VmAChannel.HighAlarmLevel, 1);
+			Assert.Equal(100, logger.VmAChannel.LowAlarmLevel, 1);
 			logger.Close();
 		}
 

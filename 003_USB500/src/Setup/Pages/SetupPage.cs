@@ -45,11 +45,12 @@ namespace USB500.Setup.Pages
         }
 
         /// <summary>
-        /// Shows a stored value, brought into the box's range when it lies outside.
+        /// Shows a stored value, brought into the box's range when it lies outside; a value that is
+        /// not a number (a level rescaled through calibration points never set) shows the minimum.
         /// </summary>
         protected static void SetValue(NumericUpDown box, double value)
         {
-            box.Value = Math.Max(box.Minimum, Math.Min(box.Maximum, (decimal)value));
+            box.Value = double.IsNaN(value) ? box.Minimum : Math.Max(box.Minimum, Math.Min(box.Maximum, (decimal)value));
         }
     }
 }
