@@ -13,7 +13,7 @@ using USB500.Download;
 namespace USB500.Tests
 {
 	/// <summary>
-	/// The 600 download, View Data and About windows, on copies of the sample loggers.
+	/// The download, View Data and About windows, on copies of the sample loggers.
 	/// </summary>
 	[Collection("Logger")]
 	public class WindowsTests
