@@ -1074,8 +1074,15 @@ namespace TalroRix
                 System.Xml.XmlDocument webConfig = new System.Xml.XmlDocument();
 				// A null XmlResolver stops Load from fetching external DTDs or entities.
 				webConfig.XmlResolver = null;
-				webConfig.Load(fs);
-				fs.Close();
+				// The stream is closed even when the file is not well-formed XML.
+				try
+				{
+					webConfig.Load(fs);
+				}
+				finally
+				{
+					fs.Close();
+				}
 									
 				// get the appSettings element
 				System.Xml.XmlNode appSettingsNode = webConfig.DocumentElement.SelectSingleNode("appSettings");
@@ -1144,8 +1151,15 @@ namespace TalroRix
 				fs.Seek(0, SeekOrigin.Begin);
                 System.Xml.XmlDocument webConfig = new System.Xml.XmlDocument();
 				webConfig.XmlResolver = null;
-				webConfig.Load(fs);
-				fs.Close();
+				// The stream is closed even when the file is not well-formed XML.
+				try
+				{
+					webConfig.Load(fs);
+				}
+				finally
+				{
+					fs.Close();
+				}
 									
 				// get the appSettings element
 				System.Xml.XmlNode appSettingsNode = webConfig.DocumentElement.SelectSingleNode("appSettings");
@@ -1318,10 +1332,16 @@ namespace TalroRix
 				if (null != e)
 				{
 					// The flag brackets the handler call, so setPropertyValid ignores validity
-					// changes that listeners echo back.
+					// changes that listeners echo back; it is cleared even when a listener throws.
 					m_bBusyValidating = true; 
-					ValidateGroup(this, e);
-					m_bBusyValidating = false; 
+					try
+					{
+						ValidateGroup(this, e);
+					}
+					finally
+					{
+						m_bBusyValidating = false; 
+					}
 				}
 			}
 		}

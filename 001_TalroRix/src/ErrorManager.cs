@@ -13,9 +13,10 @@ namespace TalroRix {
     public class ErrorManager {
         /// <summary>
         /// Holds only ITalroRixErrorCatcher objects, because AddErrorCatcher filters them, and the
-        /// cast in ThrowError relies on this.
+        /// cast in ThrowError relies on this. The list is synchronized, as catchers may be added
+        /// and removed on any thread.
         /// </summary>
-        private static ArrayList s_apErrorCatchers = new ArrayList();
+        private static ArrayList s_apErrorCatchers = ArrayList.Synchronized(new ArrayList());
         public static void AddErrorCatcher(object objErrorCatcher) {
             try {
                 // Other objects are ignored without error, and a catcher added twice is stored
@@ -34,10 +35,11 @@ namespace TalroRix {
         /// </summary>
         private delegate void DelegateProcessException (object sender, Exception exception);
         public static void ThrowError(object objSender, System.Exception exception) {
-            // Any failure here, including one thrown by a catcher, ends the loop, so later
-            // catchers are not called for this exception.
-            try {
-                foreach(object catcher in s_apErrorCatchers) {
+            // A failure in one catcher is swallowed and the loop goes on, so later catchers are
+            // still called for this exception. The loop walks a copy, so catchers may be added or
+            // removed meanwhile.
+            foreach(object catcher in s_apErrorCatchers.ToArray()) {
+                try {
                     ITalroRixErrorCatcher errorCatcher = (ITalroRixErrorCatcher) catcher;
                     if (null != errorCatcher) {
                         ISynchronizeInvoke target = null;
@@ -65,9 +67,9 @@ namespace TalroRix {
                         }
                     }
                 }
-            }
-            catch (Exception) {
-                // Swallow this exception to ensure the original exception gets thrown
+                catch (Exception) {
+                    // Swallow this exception to ensure the original exception gets thrown
+                }
             }
         }
 

@@ -106,9 +106,9 @@ namespace TalroRix
 				string theMsg = base.Message;
 
 				// Example: base message "Attempted to divide by zero" with property "Width" gives
-				// that text, a newline, then "Property Name: Width"; an empty property name leaves
-				// the text as it is.
-				if (m_propertyName != String.Empty)
+				// that text, a newline, then "Property Name: Width"; an empty or null property name
+				// leaves the text as it is.
+				if (!String.IsNullOrEmpty(m_propertyName))
 				{
 					propertyName = String.Format("Property Name: {0}", m_propertyName);
 					theMsg = theMsg + Environment.NewLine + propertyName;
@@ -282,6 +282,7 @@ namespace TalroRix
 	/// <summary>
 	/// Exception Class for dealing with a minimum length for an array
 	/// </summary>
+	[Serializable()]
 	public class MinimumArrayLengthException : TalroRixException
 	{
 		private const string	m_cMessage = "Invalid array length";

@@ -1016,8 +1016,15 @@ namespace TalroRix
                 // With no resolver, external DTDs and entities referenced by the file are not
                 // fetched while loading.
                 xDoc.XmlResolver = null;
-                xDoc.Load(fs);
-                fs.Close();
+                // The stream is closed even when the file is not well-formed XML.
+                try
+                {
+                    xDoc.Load(fs);
+                }
+                finally
+                {
+                    fs.Close();
+                }
                 // Only an appSettings element directly under the root element is found; if none
                 // exists one is appended to the root.
                 XmlNode xnCustomAppSettings = xDoc.DocumentElement.SelectSingleNode("appSettings");
@@ -1087,8 +1094,15 @@ namespace TalroRix
                 fs.Seek(0, SeekOrigin.Begin);
                 XmlDocument xDoc = new XmlDocument();
                 xDoc.XmlResolver = null;
-                xDoc.Load(fs);
-                fs.Close();
+                // The stream is closed even when the file is not well-formed XML.
+                try
+                {
+                    xDoc.Load(fs);
+                }
+                finally
+                {
+                    fs.Close();
+                }
                 XmlNode xnCustomAppSettings = xDoc.DocumentElement.SelectSingleNode("appSettings");
                 if (null == xnCustomAppSettings)
                 {
@@ -1199,10 +1213,17 @@ namespace TalroRix
                 if (null != vea)
                 {
                     // m_bBusyValidating stays true while the handlers run, so validity calls that
-                    // come back into setPropertyValid during this event are ignored.
+                    // come back into setPropertyValid during this event are ignored; it is
+                    // cleared even when a handler throws.
                     m_bBusyValidating = true;
-                    ValidateGroup(this, vea);
-                    m_bBusyValidating = false;
+                    try
+                    {
+                        ValidateGroup(this, vea);
+                    }
+                    finally
+                    {
+                        m_bBusyValidating = false;
+                    }
                 }
             }
         }

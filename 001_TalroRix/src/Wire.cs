@@ -158,9 +158,10 @@ namespace TalroRix
 
 		/// <summary>
 		/// Control names are compared case-insensitively, while form name and namespace must match
-		/// exactly. An empty namespace matches any block.
+		/// exactly. An empty namespace matches any block. An index picks among blocks of the same
+		/// name, in search order: each match counts iIndex down until it is used up.
 		/// </summary>
-		private static bool isMatch(object obj, string strNamespace, string strFormName, string strControlName, int iIndex)
+		private static bool isMatch(object obj, string strNamespace, string strFormName, string strControlName, ref int iIndex)
 		{
 			ITalroRix sw = (ITalroRix) obj;
 
@@ -168,7 +169,9 @@ namespace TalroRix
 				&& string.Equals(strControlName.ToLower(), sw.ControlName.ToLower()) && string.Equals(strFormName, sw.FormName)
 				&& (strNamespace.Length == 0 || string.Equals(strNamespace, sw.Namespace)) )
 			{
-				return true;
+				if(iIndex <= 0)
+					return true;
+				iIndex--;
 			}
 			return false;
 		}
@@ -177,8 +180,9 @@ namespace TalroRix
 		/// Splits a dotted name from the right into control, form and namespace. With one part, the
 		/// form comes from this wire's FormName and the namespace stays empty, so any namespace
 		/// matches. With two parts, this wire's Namespace is used. For example, "Form1.Meter(3)"
-		/// gives form Form1, control Meter and index 3. Returns the first match across new blocks,
-		/// new wires, old blocks and old wires, or null.
+		/// gives form Form1, control Meter and index 3, the fourth block of that name. Returns the
+		/// first match, or the indexed one, across new blocks, new wires, old blocks and old wires,
+		/// or null.
 		/// </summary>
 		private object LocateControl(string strName)
 		{
@@ -234,7 +238,7 @@ namespace TalroRix
 					{
 						foreach(object obj in s_newBlocks)
 						{
-							if(isMatch(obj, strNamespace, strFormName, strControlName, iIndex))
+							if(isMatch(obj, strNamespace, strFormName, strControlName, ref iIndex))
 								return obj;
 						}
 					}
@@ -242,7 +246,7 @@ namespace TalroRix
 					{
 						foreach(object obj in s_newWires)
 						{
-							if(isMatch(obj, strNamespace, strFormName, strControlName, iIndex))
+							if(isMatch(obj, strNamespace, strFormName, strControlName, ref iIndex))
 								return obj;
 						}
 					}
@@ -252,7 +256,7 @@ namespace TalroRix
 					{
 						foreach(object obj in s_oldBlocks)
 						{
-							if(isMatch(obj, strNamespace, strFormName, strControlName, iIndex))
+							if(isMatch(obj, strNamespace, strFormName, strControlName, ref iIndex))
 								return obj;
 						}
 					}
@@ -261,7 +265,7 @@ namespace TalroRix
 					{
 						foreach(object obj in s_oldWires)
 						{
-							if(isMatch(obj, strNamespace, strFormName, strControlName, iIndex))
+							if(isMatch(obj, strNamespace, strFormName, strControlName, ref iIndex))
 								return obj;
 						}
 					}
@@ -527,27 +531,31 @@ namespace TalroRix
 					catch {}
 
 					//Do some general stuff that can't be safely handled during visual inheritance construction
-					foreach(Wire wire in s_newWires)
+					// With only blocks pending there are no new wires to walk.
+					if(null != s_newWires)
 					{
-						// Resolving endpoints here also caches them and the sink type for the
-						// first Run.
-						if(null != wire.SourceControl)
+						foreach(Wire wire in s_newWires)
 						{
-							ITalroRix SWSource = (ITalroRix) wire.SourceControl;
-							if(null != SWSource)
-								SWSource.SetIsWired(true);
-						}
-						if(null != wire.SinkControl)
-						{
-							ITalroRix SWSink = (ITalroRix) wire.SinkControl;
-							if(null != SWSink)
+							// Resolving endpoints here also caches them and the sink type for the
+							// first Run.
+							if(null != wire.SourceControl)
 							{
-								SWSink.SetIsWired(true);
+								ITalroRix SWSource = (ITalroRix) wire.SourceControl;
+								if(null != SWSource)
+									SWSource.SetIsWired(true);
+							}
+							if(null != wire.SinkControl)
+							{
+								ITalroRix SWSink = (ITalroRix) wire.SinkControl;
+								if(null != SWSink)
+								{
+									SWSink.SetIsWired(true);
 
-								//When processing xml input wires at design time, IWire interface isn't present
-								//everywhere it should be to determine input control state, so do it here.
-								if(PinType.SignalIn == SWSink.GetPinType(wire.m_strSinkProperty))
-									SWSink.SetControlInConnected(true);
+									//When processing xml input wires at design time, IWire interface isn't present
+									//everywhere it should be to determine input control state, so do it here.
+									if(PinType.SignalIn == SWSink.GetPinType(wire.m_strSinkProperty))
+										SWSink.SetControlInConnected(true);
+								}
 							}
 						}
 					}
@@ -849,6 +857,12 @@ namespace TalroRix
 					}
 				}
 			}
+			catch(WireException)
+			{
+				// Already handed to ErrorManager where it was raised, so it is only passed on.
+				if(m_bAllowThrowExceptions)
+					throw;
+			}
 			catch(Exception e)
 			{
 				ReportException(this, e);
@@ -917,6 +931,7 @@ namespace TalroRix
 					Microsoft.Win32.RegistryKey localMachine = Microsoft.Win32.Registry.LocalMachine;
 					Microsoft.Win32.RegistryKey key = localMachine.OpenSubKey("SoftWARE\\TalroRix Technology\\TalroRix for Visual Studio.Net");
 					string strPath = key.GetValue("Path").ToString();
+					key.Close();
 					Form form = new System.Windows.Forms.Form();
 					Help.ShowHelp(form, strPath + "TalroRix.chm", _chmFile);
 				}

@@ -95,6 +95,7 @@ namespace TalroRix.Sys
                     {
                     }
                 }
+                pProcess.Dispose();
             }
             catch(Exception e)
             {

@@ -251,11 +251,11 @@ namespace TalroRix.Sys
 			{
 				m_minInterval = value;
 
-				// Negative values are clamped to 0 before being given to the timer.
+				// Negative values are clamped to 0; the timer, which refuses 0, then gets 1 ms.
 				if (m_minInterval < 0)
 					m_minInterval = 0;
 
-				timer1.Interval = m_minInterval;
+				timer1.Interval = Math.Max(m_minInterval, 1);
 			}
 		}
 

@@ -223,7 +223,8 @@ namespace TalroRix.Sys
             }
             catch(Exception e)
             {
-                // On failure m_value keeps the result of the previous run.
+                // On failure no button was pressed, so no button event follows.
+                m_value=System.Windows.Forms.DialogResult.None;
                 m_status=e.Message;
                 ReportError(e);
             }
@@ -235,8 +236,7 @@ namespace TalroRix.Sys
         [Obfuscation(Exclude=false)]
         protected override void GenerateDataEvents()
         {
-            // There is no status check here, so the event for whatever m_value holds is raised
-            // even after a failed run; results without a case, such as None, raise nothing.
+            // A failed run leaves None, which like any result without a case raises nothing.
             switch(m_value)
             {
             case System.Windows.Forms.DialogResult.OK:

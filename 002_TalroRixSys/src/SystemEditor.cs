@@ -2,8 +2,8 @@
  * Edits the properties of the ReadFile, WriteFile, Execute and DateTime blocks through modal
  * property dialogs. EditComponent picks a branch by the component's runtime type, copies the
  * block's settings into the matching dialog, and shows it. It copies the edited values back only
- * when the dialog closes with OK, so Cancel leaves the block untouched. It returns false only for
- * components it does not handle.
+ * when the dialog closes with OK, so Cancel leaves the block untouched, then disposes the dialog.
+ * It returns false only for components it does not handle.
  */
 using System;
 using System.Windows.Forms;
@@ -55,6 +55,7 @@ namespace TalroRix.Sys
 					comprf.LinesToRead = ppg.LinesToRead;
 					comprf.Transpose = ppg.Transpose;
 				}
+				ppg.Dispose();
 			}
 			else if (comp is WriteFile)
 			{
@@ -92,6 +93,7 @@ namespace TalroRix.Sys
 					compwf.WarnOnOverwrite = ppg.WarnOnOverwrite;
 					compwf.FileIndexing = ppg.FileIndexing;
 				}
+				ppg.Dispose();
 			}
 			else if (comp is Execute)
 			{
@@ -111,6 +113,7 @@ namespace TalroRix.Sys
 					compexe.Parameters = ppg.Parameters;
 					compexe.WaitTime = ppg.WaitTime;
 				}
+				ppg.Dispose();
 			}
 			else if (comp is DateTime)
 			{
@@ -132,6 +135,7 @@ namespace TalroRix.Sys
 					dtcmp.Format1 = ppg.Format1;
 					dtcmp.Format2 = ppg.Format2;
 				}
+				ppg.Dispose();
 			}
 			else
 				return false;

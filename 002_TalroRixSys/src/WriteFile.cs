@@ -125,12 +125,13 @@ namespace TalroRix.Sys
 							WriteNumericArray((System.Array)m_Value, sw);
 						else
 						{
-							// Only non-numeric arrays are transposed, and the transpose reads two
-							// dimensions.
-							if(m_FileIndexing == (int)FILE_INDEXING.rowMajor)
-								m_Value = SwapRowsAndCols((System.Array)m_Value, ((System.Array)m_Value).GetLength(0), ((System.Array)m_Value).GetLength(1));
+							// Only non-numeric two-dimensional arrays are transposed, into a copy,
+							// so Value keeps its layout for the next run.
+							System.Array values = (System.Array)m_Value;
+							if(m_FileIndexing == (int)FILE_INDEXING.rowMajor && values.Rank == 2)
+								values = SwapRowsAndCols(values, values.GetLength(0), values.GetLength(1));
 							
-							WriteStringArray((System.Array)m_Value, sw);
+							WriteStringArray(values, sw);
 						}
 					}
 					else

@@ -290,10 +290,11 @@ namespace USB500
             {
                 // Here the first line already holds the headers. Its last field is left out of
                 // columnHeaders, and the data copy below leaves out the last column to match.
+                // A one-row table is read along its row, as IsLascarLogFile does.
                 Array line1 = firstLine as Array;
-                columnHeaders = new object[line1.GetLength(0) - 1];
+                columnHeaders = new object[line1.Length - 1];
                 for (int i = 0; i < columnHeaders.Length; i++)
-                    columnHeaders.SetValue(line1.GetValue(i), i);
+                    columnHeaders.SetValue(line1.Rank == 2 ? line1.GetValue(0, i) : line1.GetValue(i), i);
 
                 // Data begins on the second line of this layout.
                 readFile.LineCount = 1;
@@ -334,7 +335,7 @@ namespace USB500
                 {
                     delimIndex.Reverse();
                     for (int i = 0; i < delimIndex.Count; i++)
-                        logName.Remove((int)delimIndex[i], 1);
+                        logName = logName.Remove((int)delimIndex[i], 1);
                 }
             }
             else

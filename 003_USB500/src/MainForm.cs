@@ -317,6 +317,13 @@ namespace USB500
             {
                 Device CurrentDevice = DeviceManager.GetFirstDevice();
 
+                // An unsupported logger comes back as null and has no status to show.
+                if (CurrentDevice == null)
+                {
+                    MessageBox.Show(this, "No status information is available for this device.", "No Status Information", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
+                }
+
                 // Check the battery state
                 switch (CurrentDevice.BatteryStatus)
                 {
@@ -643,7 +650,9 @@ namespace USB500
                 {
                     display.ShowDialog();
                 }
+                display.Dispose();
             }
+            open.Dispose();
         }
 
 		private void MenuAbout_Click(object sender, EventArgs e)
@@ -715,13 +724,12 @@ namespace USB500
             string currentTime = now.ToString("HH:mm:ss");
 
             // GetUtcOffset is taken for the current moment, so a daylight saving change is picked
-            // up on the next tick; the int cast drops any fractional hours toward zero, so -3.5
-            // becomes -3.
-            int offset = (int)TimeZoneInfo.Local.GetUtcOffset(now).TotalHours;
+            // up on the next tick; fractional hours are kept, so -3.5 shows as -3.50.
+            double offset = TimeZoneInfo.Local.GetUtcOffset(now).TotalHours;
 
             // At 14:03:07 with an offset of -5 hours the label reads "  14:03:07 (UTC Offset:
-            // -5.00)", where ".00" is literal text and not computed.
-            statusTimeOffset.Text = String.Format("  {0} (UTC Offset: {1}.00)", now.ToString("HH:mm:ss"), offset);
+            // -5.00)".
+            statusTimeOffset.Text = String.Format("  {0} (UTC Offset: {1})", now.ToString("HH:mm:ss"), offset.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
         }
 
         private void MainForm_Load(object sender, EventArgs e)

@@ -125,6 +125,21 @@ namespace USB500.Tests
 		}
 
 		[Fact]
+		public void WriteFileWritesTextArraysRowMajorOnEveryRun()
+		{
+			string file = Path.GetTempFileName();
+			WriteFile write = new WriteFile();
+			write.FileName = file;
+			write.FileIndexing = 1;
+			write.Value = new string[,] {{"a", "b"}, {"c", "d"}};
+			write.Operate();
+			write.Operate();
+			write.Value = new string[] {"x", "y"};
+			write.Operate();
+			Assert.Equal(new string[] {"a,c,", "b,d,", "a,c,", "b,d,", "x,y,"}, File.ReadAllLines(file));
+		}
+
+		[Fact]
 		public void WhoAmIGivesUserAndComputer()
 		{
 			WhoAmI who = new WhoAmI();

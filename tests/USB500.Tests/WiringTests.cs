@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
 using Xunit;
 using TalroRix;
 using TalroRix.Sys;
@@ -50,6 +51,55 @@ namespace USB500.Tests
 		}
 
 		[Fact]
+		public void InitializeTakesInLoneBlocksAndAnIndexPicksAmongNamesakes()
+		{
+			WhoAmI first = new WhoAmI();
+			first.ControlName = "twin";
+			first.TalroRix_Tag = "first";
+			WhoAmI second = new WhoAmI();
+			second.ControlName = "twin";
+			second.TalroRix_Tag = "second";
+			WriteFile write = new WriteFile();
+			write.ControlName = "twinWrite";
+			write.FileName = Path.GetTempFileName();
+			write.ReplaceExisting = REPLACE_OPTIONS.ReplaceEveryWrite;
+			Diagram.Initialize(null);
+			Assert.True(Wire.IsInitialized());
+
+			Wire wire = new Wire();
+			wire.Source = "twin(1)";
+			wire.TriggerEvent = "DataReady";
+			wire.SourceProperty = "TalroRix_Tag";
+			wire.Sink = "twinWrite";
+			wire.SinkProperty = "Value";
+			Diagram.Initialize(null);
+			first.Operate();
+			second.Operate();
+
+			Assert.Equal(new string[] {"second"}, File.ReadAllLines(write.FileName));
+		}
+
+		[Fact]
+		public void AThrowingValidateGroupListenerLeavesLaterValidityWorking()
+		{
+			WriteFile write = new WriteFile();
+			bool thrown = false;
+			write.ValidateGroup += delegate
+			{
+				if (!thrown)
+				{
+					thrown = true;
+					throw new InvalidOperationException();
+				}
+			};
+			Assert.Throws<InvalidOperationException>(delegate { ((ITalroRix)write).SetPropertyValid("Value", false); });
+			Assert.True(((ITalroRix)write).GetPropertyValid("LineCount"));
+
+			((ITalroRix)write).SetPropertyValid("Value", false);
+			Assert.False(((ITalroRix)write).GetPropertyValid("LineCount"));
+		}
+
+		[Fact]
 		public void ErrorsReachListenersCatchersAndOptionallyTheCaller()
 		{
 			ReadFile read = new ReadFile();
@@ -76,6 +126,13 @@ namespace USB500.Tests
 			{
 				ErrorManager.RemoveErrorCatcher(this);
 			}
+
+			MemoryStream stream = new MemoryStream();
+			new BinaryFormatter().Serialize(stream, new MinimumArrayLengthException("block", "Value", 1, 3));
+			stream.Position = 0;
+			MinimumArrayLengthException back = (MinimumArrayLengthException)new BinaryFormatter().Deserialize(stream);
+			Assert.Equal(3, back.MinimumLength);
+			Assert.Equal("Value", back.PropertyName);
 		}
 	}
 }

@@ -332,7 +332,7 @@ namespace USB500.Devices {
 			int actualLength;
 			if (mNullTerminated) {
 				actualLength = 0;
-				while (actualLength <= mLength && configData[actualLength + mOffset] != 0) {
+				while (actualLength < mLength && configData[actualLength + mOffset] != 0) {
 					actualLength++;
 				}
 			} else {

@@ -202,8 +202,13 @@ namespace USB500.Devices {
 		public static void WriteConfig(IntPtr handle, byte[] config) {
 			config[1] = 0;  // zero the lower status byte
 
+			int returnCode;
 			lock (xfrLock) {
-				llSetConfigImage(handle, config, config.Length);
+				returnCode = llSetConfigImage(handle, config, config.Length);
+			}
+
+			if (returnCode != 0) {
+				throw new DeviceDriverException(returnCode);
 			}
 		}
 
@@ -302,7 +307,15 @@ namespace USB500.Devices {
 
 			handle = OpenDevice();
 
-			Device usb500 = CreateSpecificDevice(handle);
+			// The handle is closed again when no device comes of it, whether the type is not
+			// recognised or the configuration cannot be read.
+			Device usb500 = null;
+			try {
+				usb500 = CreateSpecificDevice(handle);
+			} finally {
+				if (usb500 == null)
+					CloseDevice(handle);
+			}
 
 			return usb500;
 		}

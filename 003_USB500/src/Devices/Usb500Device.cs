@@ -46,8 +46,8 @@ namespace USB500.Devices
         /// </summary>
         private StartMode mStartMode;
         /// <summary>
-        /// Set only by SetStartModeTimeDelay; when TimeDelay was decoded in the constructor, this
-        /// stays at its default value.
+        /// Set by SetStartModeTimeDelay, or from the stored start time when TimeDelay was decoded
+        /// in the constructor, so an upload keeps the delayed start.
         /// </summary>
         private DateTime delayedStartTime;
 
@@ -84,6 +84,7 @@ namespace USB500.Devices
             else if (startTimeOffset > 0)
             {
                 mStartMode = StartMode.TimeDelay;
+                delayedStartTime = startTimeItem.Get(configData);
             }
             else
             {

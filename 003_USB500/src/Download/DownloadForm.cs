@@ -175,6 +175,7 @@ namespace USB500.Download
                 {
                     displayForm.ShowDialog();
                 }
+                displayForm.Dispose();
 
                 //Save the setting (in case the user chose a different directory) after all exceptions have had a
                 // chance to happen.

@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Threading;
 using Xunit;
 using USB500.Devices;
+using USB500.Devices.Channels;
 using USB500.Devices.Usb500;
 using USB500.Devices.Usb500.Channels;
 using USB500.Devices.Usb600;
@@ -122,6 +123,11 @@ namespace USB500.Tests
 			Assert.Equal(300.0, back.VmAChannel.CalibrationOutput2);
 			Assert.Equal(240.0, back.VmAChannel.HighAlarmLevel);
 			Assert.Equal(LoggingStatus.Logging, back.LoggingStatus);
+
+			// A falling slope keeps the limits in order: native 24 V and 4 V become 60 and 260.
+			back.VmAChannel.SetCustomCalibration(0, 300, 30, 0);
+			Assert.Equal(260.0, back.VmAChannel.HighAlarmLevel);
+			Assert.Equal(60.0, back.VmAChannel.LowAlarmLevel);
 		}
 
 		[Fact]
@@ -145,12 +151,19 @@ namespace USB500.Tests
 			Assert.Equal("Falling Edge", Cells(lines[5])[2]);
 			Assert.Equal("Rising Edge", Cells(lines[6])[2]);
 
+			// A delayed start stays when the logger is set up again without a new start.
+			DateTime delayed = DateTime.Today.AddDays(1).AddHours(9);
+			device.SetStartModeTimeDelay(delayed);
+			device.UploadConfig();
+			device = (Usb505)Open();
 			device.Mode = EventMode.PeriodCount;
 			device.CountPeriod = TimeSpan.FromMinutes(1);
 			device.UploadConfig();
 			var back = (Usb505)Open();
 			Assert.Equal(EventMode.PeriodCount, back.Mode);
 			Assert.Equal(TimeSpan.FromMinutes(1), back.CountPeriod);
+			Assert.Equal(StartMode.TimeDelay, back.StartMode);
+			Assert.Equal(delayed, back.StartTime);
 		}
 
 		[Fact]
@@ -176,6 +189,12 @@ namespace USB500.Tests
 			// 68 °F at 50 %rh has its dew point at 9.3 °C, which is 48.7 °F.
 			Assert.Equal(new[] { "68.0", "77.0", "50.0", "48.7" }, new[] { row[2], row[3], row[4], row[5] });
 
+			// Humidity levels are in %rh whatever the temperature unit.
+			var humid = (IHumidChannel)device.Channels[1];
+			double rh = humid.HighAlarmLevel;
+			humid.TempUnits = humid.TempUnits == TempUnits.Celsius ? TempUnits.Fahrenheit : TempUnits.Celsius;
+			Assert.Equal(rh, humid.HighAlarmLevel);
+
 			device.TempUnits = TempUnits.Celsius;
 			device.UploadConfig();
 			var back = (Usb602)Open();
@@ -190,6 +209,12 @@ namespace USB500.Tests
 			Exception e = Assert.ThrowsAny<Exception>(() => Open());
 			Assert.Equal("DeviceDriverException", e.GetType().Name);
 			Assert.Equal("Bad board", e.Message);
+
+			// A logger gone before an upload is reported, not taken as written.
+			UseLogger("usb503");
+			Device device = Open();
+			Environment.SetEnvironmentVariable("USB500_LOGGER", Path.Combine(Path.GetTempPath(), "usb500-no-logger"));
+			Assert.Equal("DeviceDriverException", Assert.ThrowsAny<Exception>(() => device.UploadConfig()).GetType().Name);
 		}
 
 		[Fact]

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -61,6 +63,14 @@ namespace USB500.Tests
 				Assert.Contains(text, texts);
 			foreach (string text in hidden)
 				Assert.DoesNotContain(text, texts);
+		}
+
+		[Fact]
+		public void StatusOfAnUnsupportedLoggerSaysSo()
+		{
+			File.AppendAllText(Path.Combine(DeviceTests.UseLogger("usb503"), "config.hex"), "0000: 63\n");
+			using (var main = new MainForm())
+				Assert.Equal("No Status Information", WindowsTests.ClosingDialogs(() => WindowsTests.Click(main, "ViewStatusMenuItem")).Single().Text);
 		}
 
 		[Fact]

@@ -175,7 +175,8 @@ namespace USB500.Devices.Usb500.Channels
             if (out1 == out2)
                 throw new ArgumentException("The calibration output values cannot be the same");
             // The limits are converted back to native units with the old points before the new
-            // points are written, and are then converted again with the new points.
+            // points are written, and are then converted again with the new points, and swapped
+            // as in CustomCalibration when the new slope reverses their order.
             double lowLimit = RemoveUserCal(LowAlarmLevel);
             double highLimit = RemoveUserCal(HighAlarmLevel);
             calibrationInput1Text.Set(in1, configData);
@@ -183,8 +184,11 @@ namespace USB500.Devices.Usb500.Channels
             calibrationOutput1Text.Set(out1, configData);
             calibrationOutput2Text.Set(out2, configData);
             negativeGradientFlag.Set(UserCalMValue < 0, configData);
-            HighAlarmLevel = ApplyUserCal(highLimit);
-            LowAlarmLevel = ApplyUserCal(lowLimit);
+            highLimit = ApplyUserCal(highLimit);
+            lowLimit = ApplyUserCal(lowLimit);
+            bool flipLimits = highLimit < lowLimit;
+            HighAlarmLevel = flipLimits ? lowLimit : highLimit;
+            LowAlarmLevel = flipLimits ? highLimit : lowLimit;
         }
 
         /// <summary>

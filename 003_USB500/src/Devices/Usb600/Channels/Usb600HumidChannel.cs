@@ -38,10 +38,7 @@ namespace USB500.Devices.Usb600.Channels
                 if (currTempUnits == value)
                     return;
 
-                HighAlarmLevel = currTempUnits.convertTo(value, HighAlarmLevel);
-                LowAlarmLevel = currTempUnits.convertTo(value, LowAlarmLevel);
-
-                // The new unit's Key is written to the shared flag as the last step.
+                // The alarm levels are in %rh, so the unit change leaves them as they are.
                 tempScaleFlag.Set(value.Key, configData);
             }
         }
