@@ -72,7 +72,7 @@ namespace TalroRix.Sys
 				}
 				else
 				{
-					m_Value1 = dt.ToString(SetFormatString(m_Format1, m_strCustomFormat1));
+					m_Value1 = dt.ToString(GetFormatString(m_Format1, m_strCustomFormat1));
 				}
 				if (m_Format2 == FORMAT_TYPE.Numeric)
 				{
@@ -80,7 +80,7 @@ namespace TalroRix.Sys
 				}
 				else
 				{
-					m_Value2 = dt.ToString(SetFormatString(m_Format2, m_strCustomFormat2));
+					m_Value2 = dt.ToString(GetFormatString(m_Format2, m_strCustomFormat2));
 				}
 			}
 			catch(Exception Ex)
@@ -159,7 +159,7 @@ namespace TalroRix.Sys
 		/// LongDateOnly yields "D", the culture's long date with no time, while CustomFormat passes
 		/// the user's pattern through unchanged and unlisted values fall back to "g".
 		/// </summary>
-		private string SetFormatString(FORMAT_TYPE format, string strCustom)
+		private string GetFormatString(FORMAT_TYPE format, string strCustom)
 		{
 			string result = "";
 
