@@ -35,7 +35,7 @@ namespace TalroRix.Sys
 
             m_strHelpUrl = @"Controls\System\Current_Path_component.htm";
 			
-			AddPin("Value", PinType.Output | PinType.OutOfProcess, 1);
+			AddPin("Value", PinType.Output | PinType.OutOfProcess, PinGroup.Output);
 		}
 
 		[Category("Outputs")]
@@ -81,7 +81,7 @@ namespace TalroRix.Sys
         {
         	if (m_status == "No Errors")
         	{
-				RaiseEvent(m_dataReady, 1);
+				RaiseEvent(m_dataReady, PinGroup.Output);
         	}
         }
 	}

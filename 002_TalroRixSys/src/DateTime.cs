@@ -38,8 +38,8 @@ namespace TalroRix.Sys
 		{
 			CheckLicense();
 			m_strHelpUrl = "Controls\\System\\Date_time_control.htm";
-			AddPin("Value1", PinType.Output | PinType.OutOfProcess, 1);
-			AddPin("Value2", PinType.Output | PinType.OutOfProcess, 1);
+			AddPin("Value1", PinType.Output | PinType.OutOfProcess, PinGroup.Output);
+			AddPin("Value2", PinType.Output | PinType.OutOfProcess, PinGroup.Output);
 			AddPin("Status", PinType.Output | PinType.OutOfProcess, PinGroup.Status);
 		}
 
@@ -96,7 +96,7 @@ namespace TalroRix.Sys
 		{
 			if (m_status == "No Errors")
 			{
-				RaiseEvent(m_dataReady, 1);
+				RaiseEvent(m_dataReady, PinGroup.Output);
 			}
 		}
 

@@ -657,7 +657,7 @@ namespace TalroRix.Sys
 		/// The resolved name actually opened, after the wildcards in m_strFileName are replaced.
 		/// </summary>
 		private string m_strCurrentFile = "";
-		private REPLACE_OPTIONS m_ReplaceExisting = 0;
+		private REPLACE_OPTIONS m_ReplaceExisting = REPLACE_OPTIONS.Append;
 		/// <summary>
 		/// When true, the next OpenFile truncates the file instead of appending.
 		/// </summary>
