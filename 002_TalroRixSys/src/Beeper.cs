@@ -43,8 +43,7 @@ namespace TalroRix.Sys
             set
             {
                 // Clamped to 37..32767: 40000 becomes 32767 and 10 becomes 37.
-                int freq=Math.Max(Math.Min(value,32767),37);
-                m_frequency=freq;
+                m_frequency=Math.Max(Math.Min(value,32767),37);
                 PropertySet("Frequency");
             }
         }
@@ -57,8 +56,7 @@ namespace TalroRix.Sys
             set
             {
                 // Clamped to 50..5000 ms: 20 becomes 50 and 9000 becomes 5000.
-                int duration=Math.Max(Math.Min(value,5000),50);
-                m_duration=duration;
+                m_duration=Math.Max(Math.Min(value,5000),50);
                 PropertySet("Duration");
             }
         }

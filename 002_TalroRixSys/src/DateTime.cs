@@ -64,8 +64,7 @@ namespace TalroRix.Sys
 			{
 				// A single clock reading feeds both outputs, so Value1 and Value2 always describe
 				// the same instant.
-				System.DateTime dt;
-				dt = System.DateTime.Now;
+				System.DateTime dt = System.DateTime.Now;
 				if (m_Format1 == FORMAT_TYPE.Numeric)
 				{
 					m_Value1 = dt;

@@ -91,8 +91,7 @@ namespace TalroRix.Sys
 				// and reports it.
 				if(m_Value == null)
 				{
-					ArgumentException argEx = new ArgumentException("Value cannot be null.", "Value");
-					throw argEx;
+					throw new ArgumentException("Value cannot be null.", "Value");
 				}
 				
 				sw = OpenFile();
@@ -140,9 +139,7 @@ namespace TalroRix.Sys
 							WriteNumeric(m_Value, sw);
 						else
 						{
-							string str;
-							str = m_Value.ToString();
-							WriteString(str, sw);
+							WriteString(m_Value.ToString(), sw);
 						}
 					}
 
@@ -616,9 +613,7 @@ namespace TalroRix.Sys
 
 			if(FileName.IndexOf("@") != -1)
 			{
-				System.DateTime dt = new System.DateTime();
-				dt = System.DateTime.Now;
-				strReplaced = FileName.Replace("@", dt.ToString("MMddyy"));
+				strReplaced = FileName.Replace("@", System.DateTime.Now.ToString("MMddyy"));
 			}
 			
 			if(FileName.IndexOf("&") != -1)
