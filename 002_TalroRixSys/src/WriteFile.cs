@@ -371,7 +371,7 @@ namespace TalroRix.Sys
 
 			if(obj.GetType().IsArray)
 			{
-				strType = ((System.Array)obj).GetType().GetElementType().Name;
+				strType = obj.GetType().GetElementType().Name;
 			}
 			else
 				strType = obj.GetType().Name;
