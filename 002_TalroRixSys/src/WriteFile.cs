@@ -328,7 +328,7 @@ namespace TalroRix.Sys
 		/// </summary>
 		private string BuildString(object obj)
 		{
-			string smOut = "";
+			string strOut = "";
 
 			if(obj != null)
 			{
@@ -339,9 +339,9 @@ namespace TalroRix.Sys
 						try
 						{
 							if(m_strDelimiter != "")
-								smOut += ((System.Array)obj).GetValue(i).ToString() + m_strDelimiter;
+								strOut += ((System.Array)obj).GetValue(i).ToString() + m_strDelimiter;
 							else
-								smOut += ((System.Array)obj).GetValue(i).ToString();
+								strOut += ((System.Array)obj).GetValue(i).ToString();
 						}
 						catch(Exception)
 						{
@@ -352,7 +352,7 @@ namespace TalroRix.Sys
 				{
 					try
 					{
-						smOut = obj.ToString();
+						strOut = obj.ToString();
 					}
 					catch(Exception)
 					{
@@ -360,7 +360,7 @@ namespace TalroRix.Sys
 				}	
 			}
 
-			return smOut;
+			return strOut;
 
 		}
 		private bool IsNumeric(object obj)
