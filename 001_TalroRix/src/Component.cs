@@ -609,8 +609,7 @@ namespace TalroRix
 		protected void PropertySet(string propName)
 		{
 			// Nothing happens when Diagram.ShouldTerminate reports true.
-			bool ShouldTerm = Diagram.ShouldTerminate();
-			if(!ShouldTerm)
+			if(!Diagram.ShouldTerminate())
 			{
 				// Wired blocks dispatch by pin type; names with no pin, and output pins, fall
 				// through the switch and are ignored.

@@ -916,8 +916,7 @@ namespace TalroRix
         private TalroRixPin GetPin(string name)
         {
             // Returns null for a name that is not registered; callers check for that.
-            TalroRixPin p = (TalroRixPin)m_pinList[name];
-            return p;
+            return (TalroRixPin)m_pinList[name];
         }
 
         /// <summary>Used to check the present state of an Action In pin.</summary>
