@@ -828,7 +828,7 @@ namespace TalroRix
             if (null != outputEvent)
             {
                 EventArgs e = new EventArgs();
-                outputEvent(this as object, e);
+                outputEvent(this, e);
             }
         }
 
@@ -1156,7 +1156,7 @@ namespace TalroRix
             {
                 EventArgs e = new EventArgs();
                 // Above prevents exceptions when nothing is subscribing:
-                PreRunBlock(this as object, e);
+                PreRunBlock(this, e);
             }
         }
 

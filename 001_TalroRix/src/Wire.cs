@@ -165,7 +165,7 @@ namespace TalroRix
 		{
 			ITalroRix sw = (ITalroRix) obj;
 
-			if(null != (object) sw
+			if(null != sw
 				&& string.Equals(strControlName.ToLower(), sw.ControlName.ToLower()) && string.Equals(strFormName, sw.FormName)
 				&& (strNamespace.Length == 0 || string.Equals(strNamespace, sw.Namespace)) )
 			{
