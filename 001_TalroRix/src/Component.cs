@@ -1491,29 +1491,29 @@ namespace TalroRix
 		#region Debug calls
 		/// <summary>
 		/// Calls are dropped unless DEBUG is defined where they are made. The method writes one
-		/// debug line for each ParameterOut pin that is not valid; allValid turns true when at
+		/// debug line for each ParameterOut pin that is not valid; anyInvalid turns true when at
 		/// least one such pin is found.
 		/// </summary>
 		[Conditional("DEBUG")]
 		protected void TestOutputPinStates()
 		{
 			// validate parameter outputs
-			bool allValid = false;
-			ArrayList infvlaid = new ArrayList();
+			bool anyInvalid = false;
+			ArrayList invalidPins = new ArrayList();
             foreach (TalroRixPin pin in m_pinList.Values)
             {
                 if (pin.Type == PinType.ParameterOut)
                 {
                     if (!pin.Valid)
                     {
-                        allValid = true;
-                        infvlaid.Add(pin.Name);
+                        anyInvalid = true;
+                        invalidPins.Add(pin.Name);
                     }
                 }
             }
-            if (allValid)
+            if (anyInvalid)
             {
-                foreach (string name in infvlaid)
+                foreach (string name in invalidPins)
                 {
                     System.Diagnostics.Debug.WriteLine(name + " output not valid.");
                 }

@@ -1396,7 +1396,7 @@ namespace TalroRix
         [Conditional("DEBUG")]
         protected void TestOutputPinStates()
         {
-            bool bAllOutputPinsValid = false;
+            bool bAnyOutputPinInvalid = false;
             ArrayList aryInvalidPins = new ArrayList();
             // Collects the names of data-out pins that are currently not valid; because of the
             // Conditional attribute, calls to this method are left out unless DEBUG is defined
@@ -1407,12 +1407,12 @@ namespace TalroRix
                 {
                     if (!pin.Valid)
                     {
-                        bAllOutputPinsValid = true;
+                        bAnyOutputPinInvalid = true;
                         aryInvalidPins.Add(pin.Name);
                     }
                 }
             }
-            if (bAllOutputPinsValid)
+            if (bAnyOutputPinInvalid)
             {
                 foreach (String s in aryInvalidPins)
                 {
