@@ -223,19 +223,19 @@ namespace TalroRix
 		private int m_expectedDimension;
 
 		/// <summary>
-		/// a is stored as the actual dimension and b as the expected one; swapping them at a call
-		/// site swaps the two lines in Message.
+		/// Swapping actualDimension and expectedDimension at a call site swaps the two lines in
+		/// Message.
 		/// </summary>
-		public InvalidArrayDimensionException(string cName, string pName, int a, int b) : base(m_cMessage, cName, pName)
+		public InvalidArrayDimensionException(string cName, string pName, int actualDimension, int expectedDimension) : base(m_cMessage, cName, pName)
 		{
-			m_actualDimension = a;
-			m_expectedDimension = b;
+			m_actualDimension = actualDimension;
+			m_expectedDimension = expectedDimension;
 		}
 		
-		public InvalidArrayDimensionException(string cName, string pName, int a, int b, System.Exception inner) : base(m_cMessage, cName, pName, inner)
+		public InvalidArrayDimensionException(string cName, string pName, int actualDimension, int expectedDimension, System.Exception inner) : base(m_cMessage, cName, pName, inner)
 		{
-			m_actualDimension = a;
-			m_expectedDimension = b;
+			m_actualDimension = actualDimension;
+			m_expectedDimension = expectedDimension;
 		}
 		
 		protected InvalidArrayDimensionException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base (info, context)
@@ -270,9 +270,9 @@ namespace TalroRix
 				string ad = String.Format("Actual Dimension: {0}", m_actualDimension);
 				string ed = String.Format("Expected Dimension: {0}", m_expectedDimension);
 
-				// Example: a=1, b=2 gives "Invalid array dimension", then "Actual Dimension: 1"
-				// and "Expected Dimension: 2" on separate lines, after any property-name line the
-				// base Message has already added.
+				// Example: actualDimension 1 and expectedDimension 2 give "Invalid array dimension",
+				// then "Actual Dimension: 1" and "Expected Dimension: 2" on separate lines, after any
+				// property-name line the base Message has already added.
 				return base.Message + Environment.NewLine + ad + Environment.NewLine + ed;
 			}
 		}
@@ -290,19 +290,18 @@ namespace TalroRix
 		private int				m_minimumLength;
 
 		/// <summary>
-		/// a is the actual length and b the minimum; the class only records them and never compares
-		/// them itself.
+		/// The class only records actualLength and minimumLength and never compares them itself.
 		/// </summary>
-		public MinimumArrayLengthException(string cName, string pName, int a, int b) : base(m_cMessage, cName, pName)
+		public MinimumArrayLengthException(string cName, string pName, int actualLength, int minimumLength) : base(m_cMessage, cName, pName)
 		{
-			m_actualLength = a;
-			m_minimumLength = b;
+			m_actualLength = actualLength;
+			m_minimumLength = minimumLength;
 		}
 		
-		public MinimumArrayLengthException(string cName, string pName, int a, int b, System.Exception inner) : base(m_cMessage, cName, pName, inner)
+		public MinimumArrayLengthException(string cName, string pName, int actualLength, int minimumLength, System.Exception inner) : base(m_cMessage, cName, pName, inner)
 		{
-			m_actualLength = a;
-			m_minimumLength = b;
+			m_actualLength = actualLength;
+			m_minimumLength = minimumLength;
 		}
 		
 		public MinimumArrayLengthException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base (info, context)
@@ -336,8 +335,8 @@ namespace TalroRix
 				string ad = String.Format("Actual Length: {0}", m_actualLength);
 				string ed = String.Format("Minimum Length: {0}", m_minimumLength);
 
-				// Example: a=0, b=3 appends "Actual Length: 0" and "Minimum Length: 3", each on
-				// its own line after the base text.
+				// Example: actualLength 0 and minimumLength 3 append "Actual Length: 0" and
+				// "Minimum Length: 3", each on its own line after the base text.
 				return base.Message + Environment.NewLine + ad + Environment.NewLine + ed;
 			}
 		}
