@@ -828,7 +828,7 @@ namespace TalroRix
             if (null != outputEvent)
             {
                 EventArgs e = new EventArgs();
-                outputEvent(this as object, e);
+                outputEvent(this, e);
             }
         }
 
@@ -916,8 +916,7 @@ namespace TalroRix
         private TalroRixPin GetPin(string name)
         {
             // Returns null for a name that is not registered; callers check for that.
-            TalroRixPin p = (TalroRixPin)m_pinList[name];
-            return p;
+            return (TalroRixPin)m_pinList[name];
         }
 
         /// <summary>Used to check the present state of an Action In pin.</summary>
@@ -1157,7 +1156,7 @@ namespace TalroRix
             {
                 EventArgs e = new EventArgs();
                 // Above prevents exceptions when nothing is subscribing:
-                PreRunBlock(this as object, e);
+                PreRunBlock(this, e);
             }
         }
 
@@ -1397,7 +1396,7 @@ namespace TalroRix
         [Conditional("DEBUG")]
         protected void TestOutputPinStates()
         {
-            bool bAllOutputPinsValid = false;
+            bool bAnyOutputPinInvalid = false;
             ArrayList aryInvalidPins = new ArrayList();
             // Collects the names of data-out pins that are currently not valid; because of the
             // Conditional attribute, calls to this method are left out unless DEBUG is defined
@@ -1408,12 +1407,12 @@ namespace TalroRix
                 {
                     if (!pin.Valid)
                     {
-                        bAllOutputPinsValid = true;
+                        bAnyOutputPinInvalid = true;
                         aryInvalidPins.Add(pin.Name);
                     }
                 }
             }
-            if (bAllOutputPinsValid)
+            if (bAnyOutputPinInvalid)
             {
                 foreach (String s in aryInvalidPins)
                 {
