@@ -63,22 +63,22 @@ namespace USB500.Download
             // where 0.25 appears as "25.0 %".
             if (device is Usb505)
             {
-                Usb505 usb500 = (Usb505)device;
+                Usb505 usb505 = (Usb505)device;
 
-                if (usb500.Mode == EventMode.PeriodCount)
+                if (usb505.Mode == EventMode.PeriodCount)
                 {
                     lblReadingsLabel.Text = "Readings:";
                     readingsLabel.Text = device.SampleCount.ToString();
                 }
-                else if (usb500.Mode == EventMode.Totalize)
+                else if (usb505.Mode == EventMode.Totalize)
                 {
                     lblReadingsLabel.Text = "Count Total:";
-                    readingsLabel.Text = usb500.CountTotal.ToString();
+                    readingsLabel.Text = usb505.CountTotal.ToString();
                 }
                 else
                 {
                     lblReadingsLabel.Text = "Memory Usage:";
-                    readingsLabel.Text = string.Format("{0} %", (usb500.MemoryUsage * 100).ToString("N1"));
+                    readingsLabel.Text = string.Format("{0} %", (usb505.MemoryUsage * 100).ToString("N1"));
                 }
             }
             else
