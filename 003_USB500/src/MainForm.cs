@@ -721,7 +721,6 @@ namespace USB500
         private void UpdateTime(object sender, EventArgs e)
         {
             DateTime now = DateTime.Now;
-            string currentTime = now.ToString("HH:mm:ss");
 
             // GetUtcOffset is taken for the current moment, so a daylight saving change is picked
             // up on the next tick; fractional hours are kept, so -3.5 shows as -3.50.
