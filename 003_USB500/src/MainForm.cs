@@ -604,7 +604,7 @@ namespace USB500
                     return;
                 }
 
-                DownloadForm DownloadForm = new DownloadForm((Usb500Device)CurrentDevice);
+                DownloadForm DownloadForm = new DownloadForm(Device);
                 DownloadForm.ShowDialog(this);
             }
             else
