@@ -11,7 +11,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Reflection.Emit;
 
 using System.Drawing;
 using System.ComponentModel;
