@@ -73,7 +73,7 @@ namespace USB500
 		{
 			InitializeComponent();
             CultureInfo currentCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
-            string listSeparator1 = currentCulture.TextInfo.ListSeparator;
+            string cultureListSeparator = currentCulture.TextInfo.ListSeparator;
 
             // According to the Culture, if the list separator == default decimal separator
             // choose a new separator from the given cultures.
@@ -83,9 +83,9 @@ namespace USB500
             // For a culture whose list separator and decimal separator are both a comma, the last
             // branch picks a semicolon. If both were a semicolon, the middle branch would pick a
             // comma.
-            if (listSeparator1 != decimalSeparator)
-                listSeparator = listSeparator1;
-            else if (listSeparator1 == ";")
+            if (cultureListSeparator != decimalSeparator)
+                listSeparator = cultureListSeparator;
+            else if (cultureListSeparator == ";")
                 listSeparator = ",";
             else
                 listSeparator = ";";
