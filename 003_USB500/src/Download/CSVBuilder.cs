@@ -47,8 +47,7 @@ namespace USB500.Download {
 				}
 				sb.Append(System.Environment.NewLine);
 			}
-			string s = sb.ToString(); 
-			return s;
+			return sb.ToString();
 		}
 	}
 }
