@@ -11,7 +11,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Reflection.Emit;
 
 using System.Drawing;
 using System.ComponentModel;
@@ -604,7 +603,7 @@ namespace USB500
                     return;
                 }
 
-                DownloadForm DownloadForm = new DownloadForm((Usb500Device)CurrentDevice);
+                DownloadForm DownloadForm = new DownloadForm(Device);
                 DownloadForm.ShowDialog(this);
             }
             else
@@ -721,7 +720,6 @@ namespace USB500
         private void UpdateTime(object sender, EventArgs e)
         {
             DateTime now = DateTime.Now;
-            string currentTime = now.ToString("HH:mm:ss");
 
             // GetUtcOffset is taken for the current moment, so a daylight saving change is picked
             // up on the next tick; fractional hours are kept, so -3.5 shows as -3.50.
