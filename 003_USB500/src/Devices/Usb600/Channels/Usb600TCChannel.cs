@@ -29,8 +29,8 @@ namespace USB500.Devices.Usb600.Channels
         {
             get
             {
-                bool usesCelsius = tempScaleFlag.Get(configData);
-                return TempUnits.Get(usesCelsius);
+                bool usesFahrenheit = tempScaleFlag.Get(configData);
+                return TempUnits.Get(usesFahrenheit);
             }
             set
             {

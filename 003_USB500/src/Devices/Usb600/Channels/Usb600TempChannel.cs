@@ -18,8 +18,8 @@ namespace USB500.Devices.Usb600.Channels
         {
             get
             {
-                bool usesCelsius = tempScaleFlag.Get(configData);
-                return TempUnits.Get(usesCelsius);
+                bool usesFahrenheit = tempScaleFlag.Get(configData);
+                return TempUnits.Get(usesFahrenheit);
             }
             // Converts the high, low and threshold levels from the old unit into the new one
             // before writing the flag. Setting the unit already in use returns early, so the
