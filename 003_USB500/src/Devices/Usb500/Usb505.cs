@@ -362,7 +362,7 @@ namespace USB500.Devices.Usb500
 		{
 			get
 			{
-				return TimeSpan.FromSeconds((double)countPeriodItem.Get(configData));
+				return TimeSpan.FromSeconds(countPeriodItem.Get(configData));
 			}
 			set
 			{
