@@ -452,7 +452,6 @@ namespace USB500.Devices {
 		}
 
 		public override void Set(bool value, byte[] configData) {
-			byte val = configData[mOffset];
 			if (value) {
 				configData[mOffset] |= (byte)(1 << mBit);
 			} else {

@@ -93,8 +93,7 @@ namespace USB500.Devices {
 			AddDataHeader(csv);
 			AddData(data, csv);
 
-			string s = csv.ToString();
-			return s;
+			return csv.ToString();
 		}
 	}
 }
